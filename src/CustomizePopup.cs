@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CustomizePopup : PopupBase {
+
+	protected override void  Start ()
+    {
+        base.Start();
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class NextRoundApplePopup :PopupBase
+{
+    protected override void Start()
+    {
+        base.Start();
+    }
+}

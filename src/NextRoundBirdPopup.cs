@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class NextRoundBirdPopup : PopupBase
+{
+    protected override void Start()
+    {
+        base.Start();
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class NextRoundBottlePopup : PopupBase
+{
+    protected override void Start()
+    {
+        base.Start();
+    }
+}

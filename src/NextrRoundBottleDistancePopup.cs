@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class NextrRoundBottleDistancePopup : PopupBase
+{
+    protected override void Start()
+    {
+        base.Start();
+    }
+}
