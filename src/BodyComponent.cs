@@ -425,7 +425,7 @@ public class BodyComponent : MonoBehaviour
 					num = gameData.valueInfoWrapper.HeadShotValue;
 					DataCenter.Instance.CurrentProfile.CoinCount += ((!DataCenter.Instance.DoubleCoin) ? num : (2 * num));
 					FightTipsManager.Create(FightTipsType.HeadShot, num);
-					DataCenter.Instance.AddAchievement(AchievementType.HeadShot, 1L);
+					DataCenter.Instance.AddAchievement(AchievementType.HeadShot, 1);
 					break;
 				case BodyType.trunk:
 					num = gameData.valueInfoWrapper.ChestShotValue;

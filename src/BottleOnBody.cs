@@ -56,7 +56,7 @@ public class BottleOnBody : Projectile
 				{
 					this.brokenCallback();
 				}
-				DataCenter.Instance.AddAchievement(AchievementType.BottleShot, 1L);
+				DataCenter.Instance.AddAchievement(AchievementType.BottleShot, 1);
 			}
 			component.Remove(null);
 			AudioManager.Instance.PlayRandomTone(ToneType.bottleshot1, 4);

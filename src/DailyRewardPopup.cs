@@ -31,7 +31,7 @@ public class DailyRewardPopup : PopupBase
 				if (claimTimer.IsReady) {
 					daysTransformArray[i].Find("claimtxt").GetComponent<Text>().text = LTLocalization.GetText("51");
 				}
-				if (info.type == DailyGiftType.Coin) {
+				if (info.type == GiftType.Coin) {
 					daysTransformArray[i].Find("count").GetComponent<Text>().text = info.coinCount + string.Empty;
 				} else {
 					daysTransformArray[i].Find("count").GetComponent<Text>().text = info.coinCount+ LTLocalization.GetText("36")+" +" + LTLocalization.GetText("53");
@@ -39,7 +39,7 @@ public class DailyRewardPopup : PopupBase
 			} else {
 				daysTransformArray[i].Find("claimtxt").GetComponent<Text>().text = LTLocalization.GetText((121 + i) + string.Empty);
 				daysTransformArray[i].Find("tickday").gameObject.SetActive(false);
-				if (info.type == DailyGiftType.Coin) {
+				if (info.type == GiftType.Coin) {
 					daysTransformArray[i].Find("count").GetComponent<Text>().text = info.coinCount + string.Empty;
 				} else {
 					daysTransformArray[i].Find("count").GetComponent<Text>().text = info.coinCount+ LTLocalization.GetText("36")+" +" + LTLocalization.GetText("53");

@@ -52,7 +52,7 @@ public class Knife : Projectile
 					this.hitCallback();
 					this.deActive = true;
 				}
-				DataCenter.Instance.AddAchievement(AchievementType.KnifeShot, 1L);
+				DataCenter.Instance.AddAchievement(AchievementType.KnifeShot, 1);
 			}
 			component.Remove(null);
 			AudioManager.Instance.PlayRandomTone(ToneType.knifehit1, 3);

@@ -35,6 +35,6 @@ public class SceneShotThrowBottle : MonoBehaviour
 		//boss
 		int bossId = UnityEngine.Random.Range(0, this.assistantCount);
 
-		assistant = PlayerController.Create(bossId, new Vector3(22.2f, -0.33f, 0), true, Direction.Left);
+		assistant = PlayerController.Create(bossId, new Vector3(22.2f, -0.33f, 0), true, Direction.Left, 0);
 	}
 }

@@ -1,0 +1,14 @@
+// Stand-in for Unity's audio: an AudioSource holds its clip and whether it was told to play; nothing sounds.
+namespace UnityEngine {
+	public class AudioClip : Object { }
+
+	public sealed class AudioSource : Behaviour {
+		public AudioClip clip;
+		public bool loop;
+		public bool isPlaying { get; private set; }
+
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
+		public void PlayOneShot(AudioClip clip) { }
+	}
+}
