@@ -13,7 +13,7 @@ class ConfigData
 	public int f;
 }
 
-public class OnlineConfig
+public class OnlineConfig : MonoBehaviour
 {
 	public static OnlineConfig Instance;
 	public string url = "http://203.0.113.10/onlineconfig/config.php?appkey=";
