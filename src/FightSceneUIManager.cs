@@ -2102,7 +2102,7 @@ public class FightSceneUIManager : MonoBehaviour
         com.quitDelegate = delegate ()
         {
             // 更新当前金币总量
-            DataCenter.Instance.CurrentProfile.CoinCount += coinSum;
+            DataCenter.Instance.CurrentProfile.CoinCount += DataCenter.Instance.DoubleCoin ? 2 * coinSum : coinSum;
 
             VictoryExit();
         };

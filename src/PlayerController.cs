@@ -324,7 +324,7 @@ public class PlayerController : MonoBehaviour {
 		};
 
 		playerAnimatorController.shootInHomeSceneCallabck = (obj) => {
-			dataCenter.allowFire = true;
+			dataCenter.allowFire = obj;
 		};
 
 		startPosition = transform.position;
@@ -1149,7 +1149,7 @@ public class PlayerController : MonoBehaviour {
 					woundObjectUnion.trunkExplodeSplaters.OrganSplater (trunk.transform,woundConfig.bloodColor);
 
 					trunkWoundLevel = 4;
-					EffectManager.Instance.PlayBloodEffect (EffectManager.EffectType.BloodExplode, woundConfig.headBaseSpriteRender.transform.position, Quaternion.identity, woundConfig.bloodColor);
+					EffectManager.Instance.PlayBloodEffect (EffectManager.EffectType.BloodExplode, trunk.transform.position, Quaternion.identity, woundConfig.bloodColor);
 					EffectManager.Instance.PlayBloodEffect (EffectManager.EffectType.BloodSpray1, trunk.transform.position, Quaternion.Euler(new Vector3(0, 0, 90)), woundConfig.bloodColor, trunk.transform);
 					woundConfig.trunkSpriteRender0.gameObject.SetActive (false);
 					woundConfig.trunkSpriteRender1.gameObject.SetActive (false);
