@@ -5,23 +5,24 @@ using UnityEngine;
 using UnityEngine.UI;
 using Plugins;
 
-class Program {
+public class Program {
 	const string ConfigServerPrefix = "http://127.0.0.1:8765/";
 
-	static StartSceneUIManager start;
+	public static StartSceneUIManager start;
 
 	static int Main() {
 		// The online configuration server stand-in, on this machine.
 		ConfigServer.Start(ConfigServerPrefix);
 		Host.RegisterScene("loading_scene", () => new GameObject("SwitchSceneUIManager").AddComponent<SwitchSceneUIManager>());
-		Host.Build(BuildStartScene);
-		Console.WriteLine("persistentDataPath: " + Application.persistentDataPath);
+		bool saved = System.IO.File.Exists(Application.persistentDataPath + "/profile.db");
+		Console.WriteLine("persistentDataPath: " + Application.persistentDataPath + (saved ? " (saved data reused)" : " (first launch)"));
+		Host.Build(() => BuildStartScene(ConfigServerPrefix + "onlineconfig/config.php?appkey="));
 
 		Host.RunFrames(60);
 		PrintScreen();
 		Console.WriteLine("coins: " + DataCenter.Instance.CurrentProfile.CoinCount + ", player " + DataCenter.Instance.CurrentProfile.Playerid
-			+ ", gun " + DataCenter.Instance.CurrentProfile.Weapenid + ", online config StartAds " + OnlineConfig.Instance.StartAds
-			+ ", ShowBanner " + OnlineConfig.Instance.ShowBanner);
+			+ ", gun " + DataCenter.Instance.CurrentProfile.Weapenid + "; online config StartAds " + OnlineConfig.Instance.StartAds
+			+ ", MiddleAds " + OnlineConfig.Instance.MiddleAds + ", ShowBanner " + OnlineConfig.Instance.ShowBanner);
 
 		Console.WriteLine("press playButton");
 		Host.Press(start.playButton);
@@ -34,7 +35,8 @@ class Program {
 		return Host.LastLoadedScene == "home_scene" && Host.Errors.Count == 0 ? 0 : 1;
 	}
 
-	static void BuildStartScene() {
+	// start_scene's objects; OnlineConfig asks configUrl + appkey.
+	public static void BuildStartScene(string configUrl) {
 		GameObject main = new GameObject("GameManager");
 		main.AddComponent<DataCenter>();
 		Utility utility = main.AddComponent<Utility>();
@@ -48,7 +50,7 @@ class Program {
 		main.AddComponent<SceneLoader>();
 		main.AddComponent<PluginManager>();
 		main.AddComponent<AudioManager>();
-		main.AddComponent<OnlineConfig>().url = ConfigServerPrefix + "onlineconfig/config.php?appkey=";
+		main.AddComponent<OnlineConfig>().url = configUrl;
 
 		GameObject camera = new GameObject("Main Camera");
 		camera.tag = "MainCamera";
