@@ -70,6 +70,9 @@ namespace UnityEngine {
 			Resources.loaded[path] = prefab;
 		}
 
+		// An asset (a clip, a sprite) that Resources.Load(path) returns.
+		public static void RegisterAsset(string path, Object asset) { Resources.loaded[path] = asset; }
+
 		// Builds objects as a saved scene holds them: fields are set before any Awake, then all wake together.
 		public static void Build(Action build) {
 			holding = true;

@@ -7,7 +7,7 @@ namespace UnityEngine.Events {
 
 	[Serializable]
 	public class UnityEvent {
-		List<UnityAction> listeners = new List<UnityAction>();
+		[NonSerialized] List<UnityAction> listeners = new List<UnityAction>();
 
 		public void AddListener(UnityAction call) { listeners.Add(call); }
 		public void RemoveAllListeners() { listeners.Clear(); }

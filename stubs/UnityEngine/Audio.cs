@@ -1,4 +1,4 @@
-// Stand-in for Unity's audio: an AudioSource holds its clip and whether it was told to play; nothing sounds.
+// Stand-in for Unity's audio: an AudioSource holds its clip, whether it was told to play and the last one-shot clip; nothing sounds.
 namespace UnityEngine {
 	public class AudioClip : Object { }
 
@@ -9,6 +9,8 @@ namespace UnityEngine {
 
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip clip) { }
+		public AudioClip oneShotClip;
+
+		public void PlayOneShot(AudioClip clip) { oneShotClip = clip; }
 	}
 }
