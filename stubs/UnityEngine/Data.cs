@@ -11,7 +11,7 @@ using System.Threading;
 using LitJson;
 
 namespace UnityEngine {
-	// One file under persistentDataPath, written on each change; values kept as "i:", "f:" or "s:" plus the text.
+	// One file under persistentDataPath, written on each change; each value kept as "i:" or "s:" plus its text.
 	public static class PlayerPrefs {
 		static Dictionary<string, string> values;
 		static string file;
@@ -51,7 +51,7 @@ namespace UnityEngine {
 
 	public class TextAsset : Object {
 		public byte[] bytes { get; internal set; }
-		public string text { get { return Encoding.UTF8.GetString(bytes); } }
+		public string text { get { return new StreamReader(new MemoryStream(bytes), Encoding.UTF8).ReadToEnd(); } }
 	}
 
 	public class ScriptableObject : Object { }
@@ -106,7 +106,6 @@ namespace UnityEngine {
 		readonly Thread thread;
 		public string text { get; private set; }
 		public string error { get; private set; }
-		public bool isDone { get { return !thread.IsAlive; } }
 		public override bool keepWaiting { get { thread.Join(); return false; } }
 
 		public static string EscapeURL(string s) { return Uri.EscapeDataString(s).Replace("%20", "+"); }
@@ -114,7 +113,7 @@ namespace UnityEngine {
 		public WWW(string url) {
 			thread = new Thread(() => {
 				try {
-					using (var client = new WebClient()) text = client.DownloadString(url);
+					using (var client = new WebClient { Encoding = Encoding.UTF8 }) text = client.DownloadString(url);
 				} catch (Exception e) {
 					error = e.Message;
 					text = "";
