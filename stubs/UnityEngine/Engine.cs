@@ -55,10 +55,12 @@ namespace UnityEngine {
 		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
 	}
 
-	// Layer names live in the editor's project settings; here each new name takes the next user layer.
+	// Layer names live in the editor's project settings; here "Default" is the built-in layer 0 and each
+	// new name takes the next user layer.
 	public static class LayerMask {
 		internal static readonly List<string> names = new List<string>();
 		public static int NameToLayer(string layerName) {
+			if (layerName == "Default") return 0;
 			if (!names.Contains(layerName)) names.Add(layerName);
 			return 8 + names.IndexOf(layerName);
 		}
