@@ -20,6 +20,10 @@ static class GameStart {
 		Plugins.LeaderboardService.SubmittedScores.Clear();
 		Plugins.LeaderboardService.BoardShown = 0;
 		Soomla.Store.SoomlaStore.PaidByTest = false;
+		// The game's statics as a new process has them.
+		HomeSceneUIManager.EnterShowType = HomeSceneEnterShowType.Normal;
+		DataCenter.CurentGameMode = GameMode.FastMode;
+		GameVictoryPopup.winCoinCount = 0;
 		DataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", DataPath);
 		Host.RegisterScene("loading_scene", () => new GameObject("SwitchSceneUIManager").AddComponent<SwitchSceneUIManager>());
