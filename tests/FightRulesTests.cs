@@ -13,9 +13,9 @@ public class FightRulesTests {
 	[Fact]
 	public void ArmFiresOnlyWhenAskedEmptiesTheMagazineAndReloadsOnGunReady() {
 		Arena.Prepare();
-		Host.Build(Arena.Effects);
+		Host.Build(Editor.Effects);
 		Host.RunFrames(60);
-		ArmController arm = Arena.Arm(new GameObject("arm").transform);
+		ArmController arm = Editor.Arm(new GameObject("arm").transform);
 		arm.InitWithGun(0, PlayerType.Player, Direction.Right, 0);
 		GunManager gun = arm.gunRootTransform.GetComponentInChildren<GunManager>();
 		GunInfo info = DataCenter.Instance.GameData.gunInfoArray[0];
@@ -37,7 +37,7 @@ public class FightRulesTests {
 		Host.Send(gun.gameObject, "GunReady");
 		Assert.True(Fires(arm));
 
-		ArmController enemy = Arena.Arm(new GameObject("enemy_arm").transform);
+		ArmController enemy = Editor.Arm(new GameObject("enemy_arm").transform);
 		enemy.InitWithGun(0, PlayerType.Opponent, Direction.Right, 1f);
 		Assert.False(Fires(enemy));
 		Host.RunFrames(61);
@@ -48,7 +48,7 @@ public class FightRulesTests {
 	[Fact]
 	public void AppleHitByABulletCallsBackOnceAndALandedOneFalls() {
 		Arena.Prepare();
-		Host.Build(Arena.Effects);
+		Host.Build(Editor.Effects);
 		GameObject prefab = Resources.Load("Prefab/Props/apple") as GameObject;
 		Apple hit = Object.Instantiate(prefab).GetComponent<Apple>(), landed = Object.Instantiate(prefab).GetComponent<Apple>();
 		int hits = 0, falls = 0;
@@ -119,7 +119,7 @@ public class FightRulesTests {
 	[Fact]
 	public void BodyDamageGrowsWithTheBulletAndDependsOnThePartAndStamina() {
 		Arena.Prepare();
-		Host.Build(Arena.Effects);
+		Host.Build(Editor.Effects);
 		DataCenter.CurentGameMode = GameMode.ShotAppleMode;
 		EnemyAIConfig ai = new EnemyAIConfig(GameMode.CareerMode, 5);
 		PlayerController pc = PlayerController.Create(0, Vector3.zero, true, Direction.Left, ai.gunId, ai);

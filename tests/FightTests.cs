@@ -1,214 +1,56 @@
-using System;
-using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Editor;
 
-// The editor's part for the fight modes: home_scene and fight_scene (engine scenes) and the prefabs their code loads,
-// built of the few objects the code looks up. The engine's part, collisions and animation events, is sent by the tests.
+// The editor's part for the fight modes beyond Editor.cs: fight_scene (an engine scene) and the prefabs only the fight
+// code loads, built of the few objects the code looks up. The engine's part, collisions and animation events, is sent by the tests.
 static class Arena {
-	public static HomeSceneUIManager home;
 	public static FightSceneUIManager ui;
-	static ParticleWrapper particle;
-	static readonly Type[] widgets = { typeof(Button), typeof(Text), typeof(Image), typeof(ButtonCoin), typeof(ButtonWatchAds) };
 
-	public static Transform Node(Transform parent, string path) {
-		foreach (string name in path.Split('/')) {
-			Transform next = parent.Find(name);
-			if (next == null) {
-				next = new GameObject(name).transform;
-				next.SetParent(parent, false);
-			}
-			parent = next;
-		}
-		return parent;
-	}
-
-	static T Add<T>(Transform parent, string path) where T : Component {
-		return Node(parent, path).gameObject.AddComponent<T>();
-	}
-
-	// Every empty button, text, image, object or transform field gets a child named after it.
-	static T Fill<T>(T c) where T : Component {
-		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)) {
-			Type t = f.FieldType;
-			if (f.GetValue(c) != null || t != typeof(GameObject) && t != typeof(Transform) && Array.IndexOf(widgets, t) < 0)
-				continue;
-			GameObject go = Node(c.transform, f.Name).gameObject;
-			if (t == typeof(ButtonCoin))
-				go.AddComponent<Button>();
-			f.SetValue(c, t == typeof(GameObject) ? go : t == typeof(Transform) ? (object)go.transform
-				: Fill((Component)typeof(GameObject).GetMethod("AddComponent", Type.EmptyTypes).MakeGenericMethod(t).Invoke(go, null)));
-		}
-		return c;
-	}
-
-	static GameObject Ui(string name) {
-		GameObject go = new GameObject(name);
-		go.AddComponent<RectTransform>();
-		return go;
-	}
-
-	static T Popup<T>(string path) where T : PopupBase {
-		T p = Fill(Ui(path).AddComponent<T>());
-		p.type = PoupType.PurePopup;
-		Host.RegisterPrefab("Prefab/UI/" + path, p.gameObject);
-		return p;
-	}
-
-	public static ArmController Arm(Transform t) {
-		ArmController arm = t.gameObject.AddComponent<ArmController>();
-		arm.gunRootTransform = Node(t, "gun");
-		return arm;
-	}
-
-	// A player: the body parts (in the paths the bottle code looks up), two arms, the animator root, the wound renderers.
-	static GameObject Player() {
-		GameObject go = new GameObject("player");
-		PlayerController pc = go.AddComponent<PlayerController>();
-		Transform body = pc.bodyRootTransform = Node(go.transform, "player");
-		body.gameObject.AddComponent<Animator>();
-		body.gameObject.AddComponent<PlayerAnimatorRoot>();
-		string[] parts = { "trunk/head/head/head", "trunk", "trunk/front_arm", "trunk/front_arm/forearm/forearm/forearm",
-			"trunk/front_thigh/thigh/thigh", "trunk/front_thigh/shank", "trunk/front_thigh/shank/shose/shose/shose", "trunk/back_arm",
-			"trunk/back_arm/forearm2/forearm2/forearm", "trunk/back_thigh", "trunk/back_thigh/shank", "trunk/back_thigh/shank/shose" };
-		for (int i = 0; i < parts.Length; i++)
-			Add<BodyComponent>(body, parts[i]).bodyType = (BodyType)(i + 1);
-		Node(body, "trunk/head/hat");
-		pc.frontArmController = Arm(Node(body, "trunk/arm"));
-		pc.frontBigarmUnderTrunk = Arm(Node(body, "trunk/arm_under")).transform;
-		pc.frontForearmUnderTrunk = pc.armPositionTransform = Node(body, "trunk/shoulder");
-		Transform pose = Node(body, "pose");
-		foreach (FieldInfo f in typeof(PlayerController).GetFields())
-			if (f.FieldType == typeof(Transform) && f.GetValue(pc) == null)
-				f.SetValue(pc, pose);
-		SpriteRenderer wound = Add<SpriteRenderer>(body, "trunk/wound");
-		pc.woundConfig = new WoundConfigObject { headRootTransform = Node(body, "trunk/head/skin") };
-		foreach (FieldInfo f in typeof(WoundConfigObject).GetFields())
-			if (f.FieldType == typeof(SpriteRenderer))
-				f.SetValue(pc.woundConfig, wound);
-		pc.headExtraSplaterArray = pc.trunkExtraSplaterArray = new ExtraSplaterObject[0];
-		pc.headWoundBaseSprite = new Sprite[4];
-		return go;
-	}
-
-	// A started game with the prefabs the fight code loads, and the gun, bullet and player prefabs set where the editor sets them.
+	// A started game with the prefabs the fight code loads, and the bullet prefab set where the editor sets it.
 	public static void Prepare() {
 		GameStart.Run();
-		home = null;
-		ui = null;
-		HomeSceneUIManager.EnterShowType = HomeSceneEnterShowType.Normal;
+		Prefabs();
 		GameData gd = DataCenter.Instance.GameData;
 		Host.Build(() => {
-			GameObject gun = new GameObject("gun");
-			gun.AddComponent<Animator>();
-			Fill(gun.AddComponent<GunManager>()).gunPointTransform.localPosition = Vector3.right;
-			Host.RegisterPrefab("Prefab/Gun/gun", gun);
-			foreach (GunInfo g in gd.gunInfoArray)
-				g.gunPrefab = gun;
-			gd.bulletPrefab = new GameObject("bullet").AddComponent<Bullet>();
+			gd.bulletPrefab = Prefab<Bullet>("Prefab/Bullet/bullet");
 			gd.bulletPrefab.gameObject.AddComponent<Rigidbody2D>();
 			gd.bulletPrefab.gameObject.AddComponent<SpriteRenderer>();
-			Host.RegisterPrefab("Prefab/Bullet/bullet", gd.bulletPrefab.gameObject);
-			GameObject trail = new GameObject("trail");
-			trail.AddComponent<TrailRenderer>();
-			Host.RegisterPrefab("Prefab/Bullet/trail", trail);
+			GameObject trail = Prefab<TrailRenderer>("Prefab/Bullet/trail").gameObject;
 			foreach (BulletInfo b in gd.bulletInfoArray)
 				b.trailParticle = trail;
-			particle = new GameObject("particle").AddComponent<ParticleWrapper>();
-			particle.gameObject.AddComponent<ParticleSystem>();
-			Host.RegisterPrefab("Prefab/Effect/particle", particle.gameObject);
-
-			GameObject player = Player();
-			for (int i = 0; i < gd.playerInfoArray.Length; i++)
-				Host.RegisterPrefab("Prefab/Player/player" + i, player);
-			BackGroundManager bg = new GameObject("bg").AddComponent<BackGroundManager>();
-			bg.tiledGroundObjectList = new List<TiledGroundObject>();
-			bg.movingObjectList = new List<MovingObject>();
-			bg.layerScaleObjectList = new List<LayerScaleObject>();
-			bg.randomParticleObjectList = new List<RandomParticleObject>();
-			for (int i = 1; i <= gd.backgroundCount; i++)
-				Host.RegisterPrefab("Prefab/Background/bg" + i, bg.gameObject);
-			BottleOnBody bottle = new GameObject("BottleOnBody").AddComponent<BottleOnBody>();
+			BottleOnBody bottle = Prefab<BottleOnBody>("Prefab/Props/BottleOnBody");
 			Node(bottle.transform, "Trail");
-			Knife knife = new GameObject("knife").AddComponent<Knife>();
-			knife.trailObject = Node(knife.transform, "trail").gameObject;
+			Knife knife = Fill(Prefab<Knife>("Prefab/Props/knife"));
 			knife.gameObject.AddComponent<SpriteRenderer>();
 			knife.gameObject.AddComponent<PolygonCollider2D>();
-			Apple apple = new GameObject("apple").AddComponent<Apple>();
-			foreach (Projectile p in new Projectile[] { bottle, knife, apple }) {
+			foreach (Projectile p in new Projectile[] { bottle, knife, Prefab<Apple>("Prefab/Props/apple") })
 				p.gameObject.AddComponent<Rigidbody2D>();
-				Host.RegisterPrefab("Prefab/Props/" + p.name, p.gameObject);
-			}
 
-			GameObject mask = Ui("mask");
-			mask.AddComponent<Image>();
-			mask.AddComponent<UIMask>();
-			Host.RegisterPrefab("Prefab/UI/Common/mask", mask);
-			Host.RegisterPrefab("Prefab/UI/Common/coin_display", Fill(Ui("coin_display").AddComponent<CoinDisplay>()).gameObject);
-			Host.RegisterPrefab("Prefab/UI/FightScene/fightTipDisplay_popup", Fill(Ui("tips").AddComponent<FightTipsManager>()).gameObject);
-			Popup<PausePopup>("FightScene/pause_popup");
-			Popup<QuickAndCareerGameFailPopup>("FightScene/quick_career_fail_popup");
-			Popup<CurrentRoundVictoryPopup>("FightScene/currentroundvictory_popup");
-			Popup<CurrentRoundFailPopup>("FightScene/currentroundfail_popup");
-			Popup<CareerVictoryPopup>("FightScene/careervictory_popup");
-			CareerModePopup career = Ui("career").AddComponent<CareerModePopup>();
-			career.iconSpriteArray = new Sprite[5];
-			Transform item = (career.itemPrefab = Node(career.transform, "item").gameObject).transform;
-			foreach (string p in new[] { "icon", "go", "blooddowm/bloodup" })
-				Add<Image>(item, p);
-			Add<Button>(item, "go");
-			foreach (string p in new[] { "go/lock", "go/pass", "go/Image" })
-				Node(item, p);
-			foreach (string p in new[] { "item/title", "item/percenttxt", "background/currentandtopscore/topscore", "background/currentandtopscore/currentscore" })
-				Add<Text>(career.transform, p);
-			Fill(career).type = PoupType.PurePopup;
-			Host.RegisterPrefab("Prefab/UI/HomeScene/Careermode_popup", career.gameObject);
+			Fill(Prefab<FightTipsManager>("Prefab/UI/FightScene/fightTipDisplay_popup"));
+			Pure<PausePopup>("Prefab/UI/FightScene/pause_popup");
+			Pure<QuickAndCareerGameFailPopup>("Prefab/UI/FightScene/quick_career_fail_popup");
+			Pure<CurrentRoundVictoryPopup>("Prefab/UI/FightScene/currentroundvictory_popup");
+			Pure<CurrentRoundFailPopup>("Prefab/UI/FightScene/currentroundfail_popup");
+			Pure<CareerVictoryPopup>("Prefab/UI/FightScene/careervictory_popup");
 		});
 	}
 
 	// Plays from the start screen to the home screen.
 	public static void Start() {
 		Prepare();
-		Host.RegisterScene("home_scene", BuildHome);
 		Host.RegisterScene("fight_scene", BuildFight);
-		Host.Press(Program.start.playButton);
-		Scene("home_scene");
-	}
-
-	static GameObject Tagged(string name, string tag) {
-		GameObject go = new GameObject(name);
-		go.tag = tag;
-		return go;
-	}
-
-	static GameObject MainCamera() {
-		GameObject cam = Tagged("Main Camera", "MainCamera");
-		cam.AddComponent<Camera>();
-		return cam;
-	}
-
-	static void BuildHome() {
-		MainCamera();
-		Effects();
-		home = Fill(Tagged("UIRoot", "UIRoot").AddComponent<HomeSceneUIManager>());
-		home.backgroundIndexArray = new[] { 1 };
-		// The home screen a fight goes back to is the home tests' (J26): asked for, not built again here.
-		Host.RegisterScene("home_scene", () => { });
-	}
-
-	public static void Effects() {
-		EffectManager em = new GameObject("EffectManager").AddComponent<EffectManager>();
-		em.particleInfoArray = new ParticleInfo[(int)EffectManager.EffectType.None + 1];
-		for (int i = 0; i < em.particleInfoArray.Length; i++)
-			em.particleInfoArray[i] = new ParticleInfo { particlePrefab = particle, duration = 1 };
+		Play(() => {
+			BuildHome();
+			// The home screen a fight goes back to is the home tests' (J26): asked for, not built again here.
+			Host.RegisterScene("home_scene", () => { });
+		});
 	}
 
 	static MovingObject Flock(FlyingObjectType type, int count) {
-		GameObject bird = new GameObject(type.ToString());
-		Add<FlyingObject>(bird.transform, "body").type = type;
-		Host.RegisterPrefab("Prefab/Birds/" + type, bird);
+		GameObject bird = Prefab<Transform>("Prefab/Birds/" + type).gameObject;
+		Make<FlyingObject>(bird, "body").type = type;
 		return new MovingObject { prefabArray = new[] { bird }, count = count, distance = 2 };
 	}
 
@@ -217,17 +59,17 @@ static class Arena {
 		Effects();
 		GameObject root = Tagged("UIRoot", "UIRoot");
 		ui = root.AddComponent<FightSceneUIManager>();
-		ui.coinSumText = Add<Text>(root.transform, "coin/Text");
+		ui.coinSumText = Make<Text>(root, "coin/Text");
 		Fill(ui);
 		Transform info = ui.gameInfoTransform, start = ui.startPopupTransform;
 		foreach (string p in new[] { "challenge_info/Text", "swingbottle_info/Text", "throwbottle_info/Text", "shootknife_info/Text",
 			"shootapple_info/apple/Text", "shootbird_info/bird/Text", "shootbird_info/time/Text" })
-			Add<Text>(info, p);
+			Make<Text>(info.gameObject, p);
 		foreach (string p in new[] { "challenge_info_popup/bg/pb/coin/Text", "bottle_info_popup/bg/pb/coin/Text", "shootknife_info_popup/bg/pb/coin/Text",
 			"shootapple_info_popup/bg/pb/coin/Text", "shootbird_info_popup/bg/pb/coin/Text", "shootbird_info_popup/bg/sd/pb/Text",
 			"opponent_info_popup/bg/name/Text", "opponent_info_popup/bg/weapon/Text" })
-			Add<Text>(start, p);
-		Add<Image>(start, "opponent_info_popup/bg/pb/mask/profile");
+			Make<Text>(start.gameObject, p);
+		Make<Image>(start.gameObject, "opponent_info_popup/bg/pb/mask/profile");
 		Node(start, "challenge_info_popup/bg/right_rule");
 		Node(start, "challenge_info_popup/bg/left_rule");
 		for (int i = 0; i < 5; i++) {
@@ -237,12 +79,6 @@ static class Arena {
 				Node(info, "shootapple_info/miss/" + i + "/Image").gameObject.SetActive(false);
 		}
 		ui.birdsFlyingObjectArray = new[] { Flock(FlyingObjectType.Bird1, 10), Flock(FlyingObjectType.Coin, 1), Flock(FlyingObjectType.Time, 1) };
-	}
-
-	public static void Until(Func<bool> done) {
-		for (int i = 0; i < 6000 && !done(); i++)
-			Host.Frame();
-		Assert.True(done());
 	}
 
 	// Runs until the scene is built and its objects (and the players they create) have started.
@@ -308,7 +144,7 @@ public class FightTests {
 	public void CareerWinScoresByTheRoundSubmitsAndGoesOnToTheNextRound() {
 		Arena.Start();
 		Me.CareerRound = 205;
-		Host.Press(Arena.home.careerModeButton);
+		Host.Press(home.careerModeButton);
 		CareerModePopup career = Arena.Open<CareerModePopup>();
 		Fight(career.parent.GetChild(1).Find("go").GetComponent<Button>());
 		Assert.Equal(GameMode.CareerMode, DataCenter.CurentGameMode);
@@ -323,14 +159,14 @@ public class FightTests {
 		Host.Press(Arena.Open<CareerVictoryPopup>().nextRoundButton);
 		Assert.Equal(206, Me.CareerRound);
 		Assert.Equal(1, Count(AchievementType.CareerGameRound));
-		Arena.Until(() => Host.LoadedScenes.FindAll(s => s == "fight_scene").Count == 2);
+		Until(() => Host.LoadedScenes.FindAll(s => s == "fight_scene").Count == 2);
 		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
 	public void QuickDuelKillCountsKillAndRoundAndExitsVictorious() {
 		Arena.Start();
-		Fight(Arena.home.quickButton);
+		Fight(home.quickButton);
 		Assert.Equal(GameMode.FastMode, DataCenter.CurentGameMode);
 		Arena.Tap(240);
 		Assert.True(DataCenter.Instance.allowFire);
@@ -349,13 +185,13 @@ public class FightTests {
 	[Fact]
 	public void ChallengePaysMoreEachRoundAndQuitsWithTheCoins() {
 		Arena.Start();
-		Fight(Arena.home.challengeButton);
+		Fight(home.challengeButton);
 		Text perKill = Shown(Arena.ui.startPopupTransform, "challenge_info_popup/bg/pb/coin/Text");
 		Assert.Equal("x50", perKill.text);
 		PlayerController first = CameraMove.Instance.opponent;
 		Arena.Hit(first.head, 1000);
 		Host.Press(Arena.Open<CurrentRoundVictoryPopup>().nextButton);
-		Arena.Until(() => CameraMove.Instance.opponent != first);
+		Until(() => CameraMove.Instance.opponent != first);
 		Assert.Equal("x60", perKill.text);
 
 		Host.Frame();
@@ -372,7 +208,7 @@ public class FightTests {
 	[Fact]
 	public void SwingBottleShotsPayEachAndTheSixthWins() {
 		Arena.Start();
-		Fight(Arena.home.swingBottleButton);
+		Fight(home.swingBottleButton);
 		Arena.Tap();
 		for (int i = 1; i <= 6; i++) {
 			BottleOnBody bottle = GameObject.Find("BottleOnBody(Clone)").GetComponent<BottleOnBody>();
@@ -393,7 +229,7 @@ public class FightTests {
 	public void ThrowBottleVictoryPaysTheCoinsTwiceWithDoubleCoin() {
 		Arena.Start();
 		DataCenter.Instance.DoubleCoin = true;
-		Fight(Arena.home.throwBottleButto);
+		Fight(home.throwBottleButto);
 		Arena.Tap();
 		Arena.Hit(Arena.Throw<BottleOnBody>());
 		Arena.Hit(Arena.Throw<BottleOnBody>());
@@ -410,7 +246,7 @@ public class FightTests {
 	public void KnivesShotPayCoinsAndTheBestKnifeCountIsKept() {
 		Arena.Start();
 		DataCenter.Instance.GameData.achievementArray[(int)AchievementType.KnifeShooter].count = 1;
-		Fight(Arena.home.shootKnifeButton);
+		Fight(home.shootKnifeButton);
 		Arena.Tap();
 		Assert.Equal("x20", Shown(Arena.ui.startPopupTransform, "shootknife_info_popup/bg/pb/coin/Text").text);
 		Arena.Hit(Arena.Throw<Knife>());
@@ -425,7 +261,7 @@ public class FightTests {
 	[Fact]
 	public void ApplesShotPayCoinsAndTheThirdMissFails() {
 		Arena.Start();
-		Fight(Arena.home.shootAppleButton);
+		Fight(home.shootAppleButton);
 		Arena.Tap();
 		Arena.Hit(Arena.Throw<Apple>());
 		Assert.Equal("20", Arena.ui.coinSumText.text);
@@ -448,7 +284,7 @@ public class FightTests {
 	[Fact]
 	public void BirdsShotInTimeWinWithTheCoinAndTimeItems() {
 		Arena.Start();
-		Fight(Arena.home.shootBirdButton);
+		Fight(home.shootBirdButton);
 		Arena.Tap();
 		float started = Time.time;
 		foreach (MovingObject flock in Arena.ui.birdsFlyingObjectArray)
@@ -467,7 +303,7 @@ public class FightTests {
 	[Fact]
 	public void LostRoundGoesOnByAdOrByAThirdOfTheCoins() {
 		Arena.Start();
-		Fight(Arena.home.quickButton);
+		Fight(home.quickButton);
 		PlayerController me = CameraMove.Instance.player;
 		Arena.Hit(me.head, 1000);
 		Host.Press(Arena.Open<QuickAndCareerGameFailPopup>().watchAdsButton.button);
@@ -479,7 +315,7 @@ public class FightTests {
 
 		Arena.Start();
 		Me.CoinCount = 100;
-		Fight(Arena.home.shootKnifeButton);
+		Fight(home.shootKnifeButton);
 		Arena.Tap();
 		Arena.Hit(Arena.Throw<Knife>());
 		me = CameraMove.Instance.player;
@@ -495,7 +331,7 @@ public class FightTests {
 	[Fact]
 	public void PauseStopsTimeAndTouchTogglesMusicAndSoundAndGoesHome() {
 		Arena.Start();
-		Fight(Arena.home.quickButton);
+		Fight(home.quickButton);
 		Host.Press(Arena.ui.pauseButton);
 		PausePopup pause = Arena.Open<PausePopup>();
 		Assert.Equal(0f, Time.timeScale);

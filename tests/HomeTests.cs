@@ -1,109 +1,18 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Editor;
 
-// The editor's part for the home screen: home_scene's objects and the prefabs it loads, wired as the code looks them up.
+// The home screen's own helpers; the shared editor's part is in Editor.cs.
 static class Home {
-	public static HomeSceneUIManager ui;
-
-	public static GameObject Child(GameObject parent, string name) {
-		GameObject go = new GameObject(name);
-		if (parent != null)
-			go.transform.SetParent(parent.transform);
-		return go;
-	}
-
-	static GameObject UiObject(string name) {
-		GameObject go = new GameObject(name);
-		go.AddComponent<RectTransform>();
-		return go;
-	}
-
-	// Every empty Button, Text, Image, GameObject or Transform field gets a child named after it.
-	public static T Fill<T>(T c) where T : Component {
-		Type[] kinds = { typeof(Button), typeof(Text), typeof(Image) };
-		foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public)) {
-			Type t = f.FieldType;
-			if (f.GetValue(c) != null || (t != typeof(GameObject) && t != typeof(Transform) && !kinds.Contains(t)))
-				continue;
-			GameObject go = Child(c.gameObject, f.Name);
-			f.SetValue(c, t == typeof(GameObject) ? go : t == typeof(Transform) ? (object)go.transform
-				: typeof(GameObject).GetMethod("AddComponent", Type.EmptyTypes).MakeGenericMethod(t).Invoke(go, null));
-		}
-		return c;
-	}
-
-	public static T Popup<T>(string path, Action<T> more = null) where T : PopupBase {
-		T p = null;
-		Host.Build(() => {
-			p = Fill(UiObject(typeof(T).Name).AddComponent<T>());
-			p.type = PoupType.PurePopup;
-			if (more != null)
-				more(p);
-			Host.RegisterPrefab(path, p.gameObject);
-		});
-		return p;
-	}
-
-	static ArmController Arm(GameObject body) {
-		ArmController arm = Child(body, "arm").AddComponent<ArmController>();
-		arm.gunRootTransform = Child(arm.gameObject, "gun_root").transform;
-		return arm;
-	}
-
-	// Registers what home_scene loads, presses play on the start screen and runs until the home screen has started.
+	// Registers the prefabs, presses play on the start screen and runs until the home screen has started.
 	public static HomeSceneUIManager Go() {
-		Host.Build(() => {
-			GameObject mask = UiObject("mask");
-			mask.AddComponent<Image>();
-			mask.AddComponent<UIMask>();
-			Host.RegisterPrefab("Prefab/UI/Common/mask", mask);
-			CoinDisplay coin = UiObject("coin_display").AddComponent<CoinDisplay>();
-			coin.coinText = Child(coin.gameObject, "text").AddComponent<Text>();
-			coin.coinImageTransform = Child(coin.gameObject, "image").transform;
-			Host.RegisterPrefab("Prefab/UI/Common/coin_display", coin.gameObject);
-			for (int i = 0; i < DataCenter.Instance.GameData.backgroundCount; i++) {
-				BackGroundManager bg = new GameObject("bg" + i).AddComponent<BackGroundManager>();
-				bg.tiledGroundObjectList = new List<TiledGroundObject>();
-				bg.movingObjectList = new List<MovingObject>();
-				bg.randomParticleObjectList = new List<RandomParticleObject>();
-				Host.RegisterPrefab("Prefab/Background/bg" + i, bg.gameObject);
-			}
-			GameObject gun = new GameObject("gun");
-			gun.AddComponent<GunManager>().handleTransform = Child(gun, "handle").transform;
-			Host.RegisterPrefab("Prefab/Gun/gun", gun);
-			DataCenter.Instance.GameData.gunInfoArray[DataCenter.Instance.CurrentProfile.Weapenid].gunPrefab = gun;
-
-			int pid = DataCenter.Instance.CurrentProfile.Playerid;
-			PlayerController pc = new GameObject("player" + pid).AddComponent<PlayerController>();
-			GameObject body = Child(pc.gameObject, "player");
-			body.AddComponent<Animator>();
-			body.AddComponent<PlayerAnimatorRoot>();
-			SpriteRenderer sr = body.AddComponent<SpriteRenderer>();
-			pc.woundConfig = new WoundConfigObject { skullBaseSpriteRender = sr, eyeballSpriteRender = sr };
-			pc.bodyRootTransform = body.transform;
-			pc.frontArmController = Arm(body);
-			pc.frontBigarmUnderTrunk = Arm(body).transform;
-			Host.RegisterPrefab("Prefab/Player/player" + pid, pc.gameObject);
-		});
-		Popup<RatePopup>("Prefab/UI/HomeScene/rate_popup", p => Child(Child(Child(p.gameObject, "background"), "tickchoose"), "tick"));
-		Host.RegisterScene("home_scene", () => {
-			new GameObject("Main Camera").AddComponent<Camera>().gameObject.tag = "MainCamera";
-			ui = Fill(UiObject("UIRoot").AddComponent<HomeSceneUIManager>());
-			ui.gameObject.tag = "UIRoot";
-			ui.backgroundIndexArray = Enumerable.Range(0, DataCenter.Instance.GameData.backgroundCount).ToArray();
-			new GameObject("PlayerRoleController").AddComponent<PlayerRoleController>();
-		});
-		Host.Press(Program.start.playButton);
-		for (int i = 0; i < 600 && Host.LastLoadedScene != "home_scene"; i++)
-			Host.Frame();
-		Host.RunFrames(2);
+		Prefabs();
+		Play(BuildHome);
 		Assert.Empty(Host.Errors);
-		return ui;
+		return home;
 	}
 
 	// A daily gift claimed four periods in a row allows the rate popup from the next start on.
@@ -113,15 +22,23 @@ static class Home {
 		GameStart.Run(GameStart.DataPath);
 	}
 
+	public static void Popup<T>(string path, Action<T> more = null) where T : PopupBase {
+		Host.Build(() => {
+			T p = Pure<T>(path);
+			if (more != null)
+				more(p);
+		});
+	}
+
 	public static T Open<T>(Button button, string path, Action<T> more = null) where T : PopupBase {
 		Popup<T>(path, more);
 		Host.Press(button);
 		Host.Frame();
-		return ui.GetComponentsInChildren<T>().Single();
+		return home.GetComponentsInChildren<T>().Single();
 	}
 
 	public static SetupPopup OpenSetup() {
-		return Open<SetupPopup>(ui.setupButton, "Prefab/UI/HomeScene/setup_popup", p => {
+		return Open<SetupPopup>(home.setupButton, "Prefab/UI/HomeScene/setup_popup", p => {
 			p.redCheckObject.SetActive(false);
 			p.yellowCheckObject.SetActive(false);
 			p.greenCheckObject.SetActive(false);
@@ -234,17 +151,15 @@ public class HomeTests {
 		GameStart.Run(GameStart.DataPath);
 		GameObject item = null;
 		Host.Build(() => {
-			item = new GameObject("achievement_item");
-			Home.Child(item, "icon").AddComponent<Image>();
-			Home.Child(item, "title").AddComponent<Text>();
-			Home.Child(item, "explain").AddComponent<Text>();
-			GameObject count = Home.Child(item, "Image");
-			Home.Child(count, "Text").AddComponent<Text>();
-			Home.Child(count, "lock");
-			Host.RegisterPrefab("Prefab/UI/HomeScene/achievement_item", item);
+			item = Prefab<Transform>("Prefab/UI/HomeScene/achievement_item").gameObject;
+			Make<Image>(item, "icon");
+			Make<Text>(item, "title");
+			Make<Text>(item, "explain");
+			Make<Text>(item, "Image/Text");
+			Make<Transform>(item, "Image/lock");
 		});
 		Home.Go();
-		AchievementPopup popup = Home.Open<AchievementPopup>(Home.ui.achievementButton, "Prefab/UI/HomeScene/achievement_popup", p => p.itemPrefab = item);
+		AchievementPopup popup = Home.Open<AchievementPopup>(home.achievementButton, "Prefab/UI/HomeScene/achievement_popup", p => p.itemPrefab = item);
 
 		int n = DataCenter.Instance.GameData.achievementArray.Length;
 		Transform[] items = popup.parent.Cast<Transform>().ToArray();

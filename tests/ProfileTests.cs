@@ -7,7 +7,7 @@ using Xunit;
 
 public class ProfileTests {
 	static CareerModePopup OpenCareer() {
-		Host.Press(HomeScene.ui.careerModeButton);
+		Host.Press(Editor.home.careerModeButton);
 		Host.RunFrames(2);
 		return HomeScene.Find<CareerModePopup>("Careermode_popup");
 	}

@@ -21,7 +21,7 @@ public class RewardTests {
 		HomeScene.Run();
 		Profile profile = DataCenter.Instance.CurrentProfile;
 		GameData data = DataCenter.Instance.GameData;
-		HomeSceneLeftCornerManager corner = HomeScene.corner;
+		HomeSceneLeftCornerManager corner = Editor.corner;
 		Assert.True(corner.dailyGiftTransform.gameObject.activeSelf);
 		Host.Press(corner.dailyGiftButton);
 		Host.RunFrames(2);
@@ -63,8 +63,8 @@ public class RewardTests {
 	[Fact]
 	public void FreeChestSpinsToAnItemAndClaimingPaysItAndRestartsTheTimer() {
 		HomeScene.Run(() => Timer(ClaimTimerType.DailyGift).Claim());
-		Assert.True(HomeScene.corner.freeChestTransform.gameObject.activeSelf);
-		Host.Press(HomeScene.corner.freeChestButton);
+		Assert.True(Editor.corner.freeChestTransform.gameObject.activeSelf);
+		Host.Press(Editor.corner.freeChestButton);
 		Host.RunFrames(60);
 		FreeChestPopup popup = HomeScene.Find<FreeChestPopup>("freechest_popup");
 		float x = popup.containerRT.position.x;
@@ -118,9 +118,9 @@ public class RewardTests {
 
 	// Neither gift ready: the corner shows the free chest's countdown or the special offer by chance, anew on each visit.
 	static SpecialRewardPopup Open() {
-		for (int i = 0; i < 30 && !HomeScene.corner.specialRewardTransform.gameObject.activeSelf; i++)
+		for (int i = 0; i < 30 && !Editor.corner.specialRewardTransform.gameObject.activeSelf; i++)
 			HomeScene.Reload();
-		Host.Press(HomeScene.corner.specialRewardButton);
+		Host.Press(Editor.corner.specialRewardButton);
 		Host.RunFrames(2);
 		return HomeScene.Find<SpecialRewardPopup>("specialreward_popup");
 	}
@@ -134,7 +134,7 @@ public class RewardTests {
 		GameVictoryPopup popup = HomeScene.Find<GameVictoryPopup>("game_victory_popup");
 		Assert.Equal("120", popup.coinCountText.text);
 		Assert.Equal(LTLocalization.GetText("98"), popup.watchAdsButton.buttonText.text);
-		Assert.False(HomeScene.ui.mainRootTransform.gameObject.activeSelf);
+		Assert.False(Editor.home.mainRootTransform.gameObject.activeSelf);
 
 		Host.Press(popup.watchAdsButton.button);
 		Host.RunFrames(2);

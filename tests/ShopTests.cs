@@ -1,26 +1,23 @@
 // J8-J10 and the purchase rules. HomeScene plays the editor's part for home_scene and the popups it loads.
 using System;
-using System.Collections.Generic;
 using System.Reflection;
 using Mono.Data.Sqlite;
 using Soomla.Store;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Editor;
 
 static class HomeScene {
-	public static HomeSceneUIManager ui;
-	public static HomeSceneLeftCornerManager corner;
-
 	// Starts the game, runs setup on the loaded profile, plays on to home_scene and lets it start.
 	public static void Run(Action setup = null) {
 		GameStart.Run();
-		// a new run starts with the static's first value, whatever an earlier test's fight left in it
-		HomeSceneUIManager.EnterShowType = HomeSceneEnterShowType.Normal;
 		if (setup != null) setup();
-		Host.RegisterScene("home_scene", Build);
-		Host.Press(Program.start.playButton);
-		Arrive();
+		Prefabs();
+		Play(() => {
+			BuildHome();
+			Popups();
+		});
 	}
 
 	// Home again, as on the way back from a fight: the scene is built anew.
@@ -29,55 +26,8 @@ static class HomeScene {
 		Arrive();
 	}
 
-	static void Arrive() {
-		int scenes = Host.LoadedScenes.Count;
-		for (int i = 0; i < 600 && Host.LoadedScenes.Count < scenes + 2; i++)
-			Host.Frame();
-		Host.RunFrames(2);
-	}
-
-	// home_scene and the prefabs, with only the objects the scripts look up.
-	static void Build() {
-		GameObject camera = new GameObject("Main Camera");
-		camera.tag = "MainCamera";
-		camera.AddComponent<Camera>();
-		ParticleWrapper effect = Prefab<ParticleWrapper>("Prefab/Effect/effect");
-		effect.gameObject.AddComponent<ParticleSystem>();
-		EffectManager effects = new GameObject("EffectManager").AddComponent<EffectManager>();
-		effects.particleInfoArray = new ParticleInfo[(int)EffectManager.EffectType.None + 1];
-		for (int i = 0; i < effects.particleInfoArray.Length; i++)
-			effects.particleInfoArray[i] = new ParticleInfo { particlePrefab = effect, duration = 1 };
-
-		// the showcase: a player with the two arms PlayerController swaps, one gun for every gun id
-		PlayerController player = Prefab<PlayerController>("Prefab/Player/player0");
-		Make<Animator>(player.gameObject, "player");
-		player.bodyRootTransform = Make<PlayerAnimatorRoot>(player.gameObject, "body").transform;
-		SpriteRenderer skull = Make<SpriteRenderer>(player.gameObject, "skull");
-		player.woundConfig = new WoundConfigObject { skullBaseSpriteRender = skull, eyeballSpriteRender = skull };
-		player.frontArmController = Fill(Make<ArmController>(player.gameObject, "arm"));
-		player.frontBigarmUnderTrunk = player.frontForearmUnderTrunk = Fill(Make<ArmController>(player.gameObject, "arm2")).transform;
-		for (int i = 1; i < DataCenter.Instance.GameData.playerInfoArray.Length; i++)
-			Host.RegisterPrefab("Prefab/Player/player" + i, player.gameObject);
-		GameObject gun = Fill(Prefab<GunManager>("Prefab/Gun/gun")).gameObject;
-		foreach (GunInfo g in DataCenter.Instance.GameData.gunInfoArray)
-			g.gunPrefab = gun;
-		new GameObject("PlayerRoleController").AddComponent<PlayerRoleController>();
-
-		GameObject root = new GameObject("UIRoot");
-		root.tag = "UIRoot";
-		corner = Make<HomeSceneLeftCornerManager>(root, "leftcorner");
-		corner.dailyGiftTransform = (corner.dailyGiftButton = Make<Button>(corner.gameObject, "dailygift")).transform;
-		corner.freeChestTransform = (corner.freeChestButton = Make<Button>(corner.gameObject, "freechest")).transform;
-		corner.specialRewardTransform = (corner.specialRewardButton = Make<Button>(corner.gameObject, "specialreward")).transform;
-		Fill(corner);
-		ui = root.AddComponent<HomeSceneUIManager>();
-		ui.leftCornerButton = corner.gameObject;
-		ui.backgroundIndexArray = new[] { 1 };
-		Fill(ui);
-		Fill(Prefab<BackGroundManager>("Prefab/Background/bg1"));
-		Prefab<UIMask>("Prefab/UI/Common/mask").gameObject.AddComponent<Image>();
-		Fill(Prefab<CoinDisplay>("Prefab/UI/Common/coin_display"));
-
+	// The popups the home screen's buttons open, with only the objects the scripts look up.
+	static void Popups() {
 		CustomizePopup customize = Popup<CustomizePopup>("Prefab/UI/HomeScene/customize_popup");
 		ChosePlayerUIManager players = Make<ChosePlayerUIManager>(customize.gameObject, "player");
 		players.scrollRectHelper = Scroll(Make<PlayerScrollRectHelper>(players.gameObject, "scroll"));
@@ -132,19 +82,6 @@ static class HomeScene {
 			if (f.FieldType == typeof(Transform))
 				((Transform)f.GetValue(special)).gameObject.SetActive(false);
 
-		CareerModePopup career = Popup<CareerModePopup>("Prefab/UI/HomeScene/Careermode_popup");
-		career.iconSpriteArray = new Sprite[5];
-		GameObject item = career.itemPrefab = Prefab<RectTransform>("Prefab/UI/HomeScene/career_item").gameObject;
-		Make<Image>(item, "icon");
-		Make<Text>(item, "title");
-		Make<Button>(item, "go");
-		foreach (string s in new[] { "go/lock", "go/pass", "go/Image" })
-			Make<RectTransform>(item, s);
-		Make<Image>(item, "blooddowm/bloodup");
-		Make<Text>(item, "percenttxt");
-		Make<Text>(career.gameObject, "background/currentandtopscore/topscore");
-		Make<Text>(career.gameObject, "background/currentandtopscore/currentscore");
-		Fill(career);
 		Fill(Popup<StartNewCareerPopup>("Prefab/UI/HomeScene/startcareer_popup"));
 		Fill(Popup<GameVictoryPopup>("Prefab/UI/FightScene/game_victory_popup"));
 	}
@@ -165,60 +102,6 @@ static class HomeScene {
 	public static void Drag(RectTransform content, int index) {
 		content.anchoredPosition = new Vector2(-100 * index, content.anchoredPosition.y);
 		Host.RunFrames(2);
-	}
-
-	static T Popup<T>(string path) where T : PopupBase {
-		T popup = Prefab<T>(path);
-		Make<Button>(popup.gameObject, "goback_button");
-		return popup;
-	}
-
-	static T Prefab<T>(string path) where T : Component {
-		T c = Make<T>(null, path.Substring(path.LastIndexOf('/') + 1));
-		Host.RegisterPrefab(path, c.gameObject);
-		return c;
-	}
-
-	static readonly MethodInfo add = typeof(GameObject).GetMethod("AddComponent", Type.EmptyTypes);
-
-	// A child (path "a/b" makes the parents it lacks) holding T; a button has its image, a game button its Button.
-	public static T Make<T>(GameObject parent, string path) where T : Component { return (T)Make(typeof(T), parent, path); }
-	static Component Make(Type type, GameObject parent, string path) {
-		int slash = path.LastIndexOf('/');
-		if (slash >= 0) {
-			Transform p = parent.transform.Find(path.Substring(0, slash));
-			parent = p != null ? p.gameObject : Make<RectTransform>(parent, path.Substring(0, slash)).gameObject;
-			path = path.Substring(slash + 1);
-		}
-		GameObject go = new GameObject(path);
-		go.AddComponent<RectTransform>();
-		if (parent != null)
-			go.transform.SetParent(parent.transform, false);
-		if (type == typeof(Button))
-			go.AddComponent<Image>();
-		else if (type.Name.StartsWith("Button"))
-			go.AddComponent<Button>();
-		return typeof(Transform).IsAssignableFrom(type) ? go.transform : (Component)add.MakeGenericMethod(type).Invoke(go, null);
-	}
-
-	// Wires each public field left empty as the editor would have: a child named after it, holding its kind.
-	public static T Fill<T>(T c) where T : Component {
-		foreach (FieldInfo f in c.GetType().GetFields()) {
-			Type t = f.FieldType;
-			if (f.IsStatic || f.GetValue(c) != null)
-				continue;
-			if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
-				f.SetValue(c, Activator.CreateInstance(t));
-			else if (t == typeof(GameObject))
-				f.SetValue(c, Make<RectTransform>(c.gameObject, f.Name).gameObject);
-			else if (typeof(Component).IsAssignableFrom(t)) {
-				Component child = Make(t, c.gameObject, f.Name);
-				f.SetValue(c, child);
-				if (t.Assembly == typeof(PopupBase).Assembly)
-					Fill(child);
-			}
-		}
-		return c;
 	}
 
 	public static T Find<T>(string prefabName) { return GameObject.Find(prefabName + "(Clone)").GetComponent<T>(); }
@@ -246,7 +129,7 @@ public class ShopTests {
 		HomeScene.Run(() => DataCenter.Instance.CurrentProfile.CoinCount = 1000);
 		Profile profile = DataCenter.Instance.CurrentProfile;
 		PlayerInfo[] players = DataCenter.Instance.GameData.playerInfoArray;
-		Host.Press(HomeScene.ui.customizeButton);
+		Host.Press(Editor.home.customizeButton);
 		Host.RunFrames(2);
 		ChosePlayerUIManager m = ChosePlayerUIManager.Instance;
 
@@ -283,7 +166,7 @@ public class ShopTests {
 	public void GunUnlocksByCoinsOrAdsButNotByAnUnpaidPurchaseAndTheChoiceIsKept() {
 		HomeScene.Run(() => DataCenter.Instance.CurrentProfile.CoinCount = 100);
 		GunInfo[] guns = DataCenter.Instance.GameData.gunInfoArray;
-		Host.Press(HomeScene.ui.customizeButton);
+		Host.Press(Editor.home.customizeButton);
 		Host.RunFrames(2);
 		ChoseGunUIManager m = ChoseGunUIManager.Instance;
 
@@ -316,7 +199,7 @@ public class ShopTests {
 	public void ShortOfCoinsOpensBuyCoinsWherePayingAloneAddsThePack() {
 		HomeScene.Run();
 		Profile profile = DataCenter.Instance.CurrentProfile;
-		Host.Press(HomeScene.ui.customizeButton);
+		Host.Press(Editor.home.customizeButton);
 		Host.RunFrames(2);
 		ChosePlayerUIManager m = ChosePlayerUIManager.Instance;
 		HomeScene.Drag(m.scrollRectHelper.scrollPanelRt, 1);
@@ -345,7 +228,7 @@ public class ShopTests {
 		HomeScene.Run(() => DataCenter.Instance.CurrentProfile.CoinCount = 30);
 		ButtonCoin coin = null;
 		int bought = 0;
-		Host.Build(() => coin = HomeScene.Fill(HomeScene.Make<ButtonCoin>(GameObject.Find("UIRoot"), "coin")));
+		Host.Build(() => coin = Fill(Make<ButtonCoin>(GameObject.Find("UIRoot"), "coin")));
 		coin.CoinCost = 30;
 		coin.successDelegate = () => bought++;
 		Host.RunFrames(1);
