@@ -13,7 +13,7 @@ public class Program {
 	static int Main() {
 		// The online configuration server stand-in, on this machine.
 		ConfigServer.Start(ConfigServerPrefix);
-		Host.RegisterScene("loading_scene", () => new GameObject("SwitchSceneUIManager").AddComponent<SwitchSceneUIManager>());
+		RegisterScenes();
 		bool saved = System.IO.File.Exists(Application.persistentDataPath + "/profile.db");
 		Console.WriteLine("persistentDataPath: " + Application.persistentDataPath + (saved ? " (saved data reused)" : " (first launch)"));
 		Host.Build(() => BuildStartScene(ConfigServerPrefix + "onlineconfig/config.php?appkey="));
@@ -33,6 +33,11 @@ public class Program {
 			Console.WriteLine("error: " + e);
 		ConfigServer.Stop();
 		return Host.LastLoadedScene == "home_scene" && Host.Errors.Count == 0 ? 0 : 1;
+	}
+
+	// The scenes the editor's build settings list beside start_scene and that are written here.
+	public static void RegisterScenes() {
+		Host.RegisterScene("loading_scene", () => new GameObject("SwitchSceneUIManager").AddComponent<SwitchSceneUIManager>());
 	}
 
 	// start_scene's objects; OnlineConfig asks configUrl + appkey.

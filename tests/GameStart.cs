@@ -26,7 +26,7 @@ static class GameStart {
 		GameVictoryPopup.winCoinCount = 0;
 		DataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", DataPath);
-		Host.RegisterScene("loading_scene", () => new GameObject("SwitchSceneUIManager").AddComponent<SwitchSceneUIManager>());
+		Program.RegisterScenes();
 		Host.Build(() => Program.BuildStartScene(configUrl));
 		for (int i = 0; i < 300 && (DataCenter.Instance.CurrentProfile == null || !Program.start.txt.gameObject.activeSelf); i++)
 			Host.Frame();
