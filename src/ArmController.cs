@@ -29,10 +29,7 @@ public class ArmController : MonoBehaviour {
 	}
 
 	public void ShootInHomeScene(){
-		// 躯干下的手臂在换枪之前没有枪
-		if (gunManager != null) {
-			gunManager.ShootInHomeScene ();
-		}
+		gunManager.ShootInHomeScene ();
 	}
 
 	public void UpdatePosition(Vector3 position){

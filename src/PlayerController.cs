@@ -298,6 +298,7 @@ public class PlayerController : MonoBehaviour {
 			break;
 		case GameMode.HomeSceneMode:
 			ChangeFrontArm();
+			frontArmController.InitWithGun (gunId, playerType, faceDirection, 0f);
 			transform.Find ("player").transform.localPosition = new Vector3 (0, 202, 0);
 			animationRunning = true;
 			break;

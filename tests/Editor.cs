@@ -100,7 +100,8 @@ static class Editor {
 		return Fill(t.gameObject.AddComponent<ArmController>());
 	}
 
-	// The prefabs every screen loads: mask, coin display, backgrounds, one gun for every gun id, one player for every player id.
+	// The prefabs every screen loads: mask, coin display, backgrounds, one gun for every gun id and the bullet set where the editor
+	// sets it, one player for every player id.
 	public static void Prefabs() {
 		GameData gd = DataCenter.Instance.GameData;
 		Host.Build(() => {
@@ -114,6 +115,12 @@ static class Editor {
 			gun.gunPointTransform.localPosition = Vector3.right;
 			foreach (GunInfo g in gd.gunInfoArray)
 				g.gunPrefab = gun.gameObject;
+			gd.bulletPrefab = Prefab<Bullet>("Prefab/Bullet/bullet");
+			gd.bulletPrefab.gameObject.AddComponent<Rigidbody2D>();
+			gd.bulletPrefab.gameObject.AddComponent<SpriteRenderer>();
+			GameObject trail = Prefab<TrailRenderer>("Prefab/Bullet/trail").gameObject;
+			foreach (BulletInfo b in gd.bulletInfoArray)
+				b.trailParticle = trail;
 
 			// the body parts in the paths the bottle code looks up, two arms, the animator root, the wound renderers
 			PlayerController pc = Prefab<PlayerController>("Prefab/Player/player0");

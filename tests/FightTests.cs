@@ -8,18 +8,11 @@ using static Editor;
 static class Arena {
 	public static FightSceneUIManager ui;
 
-	// A started game with the prefabs the fight code loads, and the bullet prefab set where the editor sets it.
+	// A started game with the prefabs the fight code loads.
 	public static void Prepare() {
 		GameStart.Run();
 		Prefabs();
-		GameData gd = DataCenter.Instance.GameData;
 		Host.Build(() => {
-			gd.bulletPrefab = Prefab<Bullet>("Prefab/Bullet/bullet");
-			gd.bulletPrefab.gameObject.AddComponent<Rigidbody2D>();
-			gd.bulletPrefab.gameObject.AddComponent<SpriteRenderer>();
-			GameObject trail = Prefab<TrailRenderer>("Prefab/Bullet/trail").gameObject;
-			foreach (BulletInfo b in gd.bulletInfoArray)
-				b.trailParticle = trail;
 			BottleOnBody bottle = Prefab<BottleOnBody>("Prefab/Props/BottleOnBody");
 			Node(bottle.transform, "Trail");
 			Knife knife = Fill(Prefab<Knife>("Prefab/Props/knife"));

@@ -60,6 +60,7 @@ public class HomeTests {
 	public void HomeScreenAsksAnAdShowsCoinsPlaysMusicShowsTheCharacterAndTheRatePopupWhenAllowed() {
 		Home.StartWithRateAllowed();
 		DataCenter.Instance.CurrentProfile.CoinCount = 250;
+		DataCenter.Instance.CurrentProfile.Weapenid = 12;
 		HomeSceneUIManager home = Home.Go();
 
 		Assert.Equal(1, Plugins.AdService.InterstitialsShown);
@@ -69,6 +70,13 @@ public class HomeTests {
 		Assert.True(player.gameObject.activeInHierarchy);
 		Assert.Equal(new Vector3(-6.9f, -2.34f, 0), player.parent.localPosition);
 		Assert.Equal(new Vector3(0, 202, 0), player.localPosition);
+		// the shown arm holds the profile's gun (its damage is gun 12's, not gun 0's) and the idle animation's shot fires it
+		PlayerController pc = player.parent.GetComponent<PlayerController>();
+		Assert.True(pc.frontArmController.gameObject.activeSelf);
+		Assert.Single(pc.frontArmController.gunRootTransform.GetComponentsInChildren<GunManager>());
+		player.GetComponent<PlayerAnimatorRoot>().shootInHomeSceneCallabck(true);
+		Host.Frame();
+		Assert.Equal(DataCenter.Instance.GameData.gunInfoArray[12].damage, GameObject.Find("bullet(Clone)").GetComponent<Bullet>().damage);
 		Assert.Single(home.GetComponentsInChildren<RatePopup>());
 	}
 
