@@ -2277,6 +2277,7 @@ public class FightSceneUIManager : MonoBehaviour
 
         PopupBase popup = PopupFactory.PopupCreatePopup(PopupType.CareerVictory);
         CareerVictoryPopup com = popup.gameObject.GetComponent<CareerVictoryPopup>();
+        com.Init(DataCenter.Instance.CurrentProfile.CoinCount - startCoinCount);
         // 下一关
         com.nextRoundDelegate = () =>
         {

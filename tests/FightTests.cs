@@ -139,6 +139,7 @@ public class FightTests {
 		Me.CareerRound = 205;
 		Host.Press(home.careerModeButton);
 		CareerModePopup career = Arena.Open<CareerModePopup>();
+		int coins = Me.CoinCount;
 		Fight(career.parent.GetChild(1).Find("go").GetComponent<Button>());
 		Assert.Equal(GameMode.CareerMode, DataCenter.CurentGameMode);
 		Transform stars = Arena.ui.startPopupTransform.Find("opponent_info_popup/bg/difficulty");
@@ -149,7 +150,10 @@ public class FightTests {
 		Assert.Equal(20500, Me.CurrentScore);
 		Assert.Equal(20500, Me.HighScore);
 		Assert.Equal(new[] { 20500 }, Plugins.LeaderboardService.SubmittedScores);
-		Host.Press(Arena.Open<CareerVictoryPopup>().nextRoundButton);
+		CareerVictoryPopup victory = Arena.Open<CareerVictoryPopup>();
+		Assert.Equal(DataCenter.Instance.GameData.valueInfoWrapper.HeadShotValue, Me.CoinCount - coins);
+		Assert.Equal((Me.CoinCount - coins).ToString(), victory.coinCoutText.text);
+		Host.Press(victory.nextRoundButton);
 		Assert.Equal(206, Me.CareerRound);
 		Assert.Equal(1, Count(AchievementType.CareerGameRound));
 		Until(() => Host.LoadedScenes.FindAll(s => s == "fight_scene").Count == 2);
