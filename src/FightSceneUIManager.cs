@@ -2324,7 +2324,6 @@ public class FightSceneUIManager : MonoBehaviour
     void VictoryExit()
     {
         HomeSceneUIManager.EnterShowType = HomeSceneEnterShowType.Victory;
-        GameVictoryPopup.winCoinCount = DataCenter.Instance.CurrentProfile.CoinCount - startCoinCount;
 
         Invoke("ToHomeScene", 2.0f);
     }
@@ -2365,6 +2364,7 @@ public class FightSceneUIManager : MonoBehaviour
                 break;
         }
 
+        GameVictoryPopup.winCoinCount = DataCenter.Instance.CurrentProfile.CoinCount - startCoinCount;
         SceneLoader.Instance.LoadHomeScene();
 
         AudioManager.Instance.StopMusic();

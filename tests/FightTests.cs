@@ -169,13 +169,22 @@ public class FightTests {
 		Assert.True(DataCenter.Instance.allowFire);
 		Assert.Equal(LTLocalization.GetText("73"), Arena.ui.countDownText.text);
 
+		// back home the win screen is shown, with both hits' coins: the killing shot's are paid after the kill
+		Host.RegisterScene("home_scene", () => {
+			BuildHome();
+			Fill(Popup<GameVictoryPopup>("Prefab/UI/FightScene/game_victory_popup"));
+		});
+		Arena.Hit(CameraMove.Instance.opponent.trunk);
+		Assert.Equal(0, Count(AchievementType.Kill));
 		Arena.Hit(CameraMove.Instance.opponent.head, 1000);
 		Assert.Equal(1, Count(AchievementType.Kill));
 		Assert.Equal(1, Count(AchievementType.FastGameRound));
 		Assert.Equal(1, Count(AchievementType.HeadShot));
-		Assert.Equal(DataCenter.Instance.GameData.valueInfoWrapper.HeadShotValue, Me.CoinCount);
+		GameValueInfoWrapper value = DataCenter.Instance.GameData.valueInfoWrapper;
+		Assert.Equal(value.ChestShotValue + value.HeadShotValue, Me.CoinCount);
 		Arena.Scene("home_scene");
 		Assert.Equal(HomeSceneEnterShowType.Victory, HomeSceneUIManager.EnterShowType);
+		Assert.Equal(Me.CoinCount.ToString(), home.GetComponentInChildren<GameVictoryPopup>().coinCountText.text);
 		Assert.Empty(Host.Errors);
 	}
 
