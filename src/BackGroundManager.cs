@@ -74,6 +74,8 @@ public class MovingObject
 			this.transformList.Add(instance.transform);
 		}
 
+		this.count = this.transformList.Count;
+
 		switch (this.moveDirection)
 		{
 			case Direction.Up:
@@ -124,7 +126,7 @@ public class MovingObject
 						this.transformList[i].gameObject.SetActive(true);
 					}
 					break;
-				case Direction.Up:
+				case Direction.Down:
 					if (this.transformList[i].localPosition.y < minShift)
 					{
 						next = i == 0 ? this.count - 1 : i - 1;
@@ -133,7 +135,7 @@ public class MovingObject
 						this.transformList[i].gameObject.SetActive(true);
 					}
 					break;
-				case Direction.Down:
+				case Direction.Up:
 					if (this.transformList[i].localPosition.y > maxShift)
 					{
 						next = i == this.count - 1 ? 0 : i + 1;

@@ -75,9 +75,9 @@ public class Bullet : Projectile
 		this.transform.localPosition = Vector3.zero;
 		this.transform.localRotation = Quaternion.identity;
 
-		yield return 0;
-
 		this.bulletQueue.Enqueue(this);
+
+		yield return 0;
 	}
 
 	private void OnTriggerEnter2D(Collider2D collider)

@@ -87,6 +87,7 @@ public class CareerModePopup : PopupBase
                 careerObjectArray[i].transform.Find("percenttxt").GetComponent<Text>().text = careerRemainRound + "/" + roundPerCareer;
 
                 Button goButton = careerObjectArray[i].transform.Find("go").GetComponent<Button>();
+                goButton.onClick.RemoveAllListeners();
                 goButton.onClick.AddListener(delegate
                 {
                     AudioManager.Instance.PlayTone(ToneType.ButtonClick);

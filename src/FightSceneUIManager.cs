@@ -1444,6 +1444,8 @@ public class FightSceneUIManager : MonoBehaviour
             singleProfileImg.sprite = DataCenter.Instance.GameData.playerInfoArray[pid].profileSprite;
         }
 
+        propPlayer.allowShoot = true;
+
         // 方向
         Direction direction = Direction.Down;
         float positionX;

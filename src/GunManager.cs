@@ -191,9 +191,9 @@ public class GunManager : MonoBehaviour {
             }
             ShootBullet();
 
-            // Reloading starts only when the count lands exactly on zero, and Reload runs fireRate
+            // Reloading starts once the count can't pay for another shot, and Reload runs fireRate
             // seconds later.
-            if (bulletCount == 0)
+            if (bulletCount < bulletPerShoot)
             {
                 gunStatus = GunStatusEnum.RELOADING;
 

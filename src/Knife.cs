@@ -75,8 +75,11 @@ public class Knife : Projectile
 		global::UnityEngine.Object.Destroy(this.pCollider);
 		global::UnityEngine.Object.Destroy(this.rigidBody2D);
 		base.transform.SetParent(parent);
-		base.transform.rotation = Quaternion.FromToRotation(Vector3.up, parent.position - base.transform.position);
-		base.transform.localPosition = (base.transform.position - parent.position) * 0.5f;
+		if (parent != null)
+		{
+			base.transform.rotation = Quaternion.FromToRotation(Vector3.up, parent.position - base.transform.position);
+			base.transform.localPosition = (base.transform.position - parent.position) * 0.5f;
+		}
 		base.transform.localScale = Vector3.one;
 		this.trailObject.SetActive(false);
 	}

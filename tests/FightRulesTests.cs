@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The rules the fight jobs rest on: the gun arm, the apple, the enemy's AI, animation names, damage by body part.
+// The rules the fight jobs rest on: the gun arm, the apple, the enemy's AI, animation names, damage by body part, the moving layers.
 public class FightRulesTests {
 	// A shot turns the arm by the gun's recoil on top of the aim (0 degrees, the target straight ahead).
 	static bool Fires(ArmController arm) {
@@ -26,7 +26,12 @@ public class FightRulesTests {
 		Assert.True(Fires(arm));
 		Bullet bullet = GameObject.Find("bullet(Clone)").GetComponent<Bullet>();
 		Assert.Equal(DataCenter.Instance.GameData.bulletInfoArray[(int)info.bulletType].velocityFactor, bullet.RigidBody2D.velocity.x, 3);
-		for (int i = 2; i <= info.capacity; i++) {
+		// a bullet that hits nothing goes back to the pool at the end of its life, and the next shot takes it again
+		Host.RunFrames(61);
+		Assert.False(bullet.gameObject.activeSelf);
+		Assert.True(Fires(arm));
+		Assert.True(bullet.gameObject.activeSelf);
+		for (int i = 3; i <= info.capacity; i++) {
 			Assert.Equal(GunManager.GunStatusEnum.READY, gun.GunStatus);
 			Host.RunFrames(30);
 			Assert.True(Fires(arm));
@@ -36,6 +41,15 @@ public class FightRulesTests {
 		Assert.False(Fires(arm));
 		Host.Send(gun.gameObject, "GunReady");
 		Assert.True(Fires(arm));
+
+		// a magazine that its shots don't empty exactly reloads once it can't pay for another shot
+		GunInfo uneven = DataCenter.Instance.GameData.gunInfoArray[1];
+		uneven.capacity = 3;
+		uneven.bulletPerShoot = 2;
+		ArmController second = Editor.Arm(new GameObject("second_arm").transform);
+		second.InitWithGun(1, PlayerType.Player, Direction.Right, 0);
+		Assert.True(Fires(second));
+		Assert.Equal(GunManager.GunStatusEnum.RELOADING, second.gunRootTransform.GetComponentInChildren<GunManager>().GunStatus);
 
 		ArmController enemy = Editor.Arm(new GameObject("enemy_arm").transform);
 		enemy.InitWithGun(0, PlayerType.Opponent, Direction.Right, 1f);
@@ -146,6 +160,22 @@ public class FightRulesTests {
 		Assert.True(DataCenter.Instance.allowFire);
 		Host.Send(pc.bodyRootTransform.gameObject, "HomeSceneShootEnd");
 		Assert.False(DataCenter.Instance.allowFire);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void MovingLayersComeRoundAgainInEveryDirectionAndLeaveOutAnEmptySlot() {
+		GameStart.Run();
+		GameObject piece = new GameObject("piece");
+		BackGroundManager bg = Editor.Fill(new GameObject("bg").AddComponent<BackGroundManager>());
+		foreach (Direction d in new[] { Direction.Left, Direction.Right, Direction.Up, Direction.Down })
+			bg.movingObjectList.Add(new MovingObject { prefabArray = new[] { piece, null }, count = 20, distance = 2, moveVelocityFractor = 10, moveDirection = d, parent = bg.transform });
+		Host.RunFrames(300);
+		foreach (MovingObject layer in bg.movingObjectList) {
+			Assert.InRange(layer.TransformList.Count, 1, 19);
+			foreach (Transform t in layer.TransformList)
+				Assert.InRange(t.localPosition.magnitude, 0, 24);
+		}
 		Assert.Empty(Host.Errors);
 	}
 }

@@ -16,6 +16,7 @@ static class Arena {
 			BottleOnBody bottle = Prefab<BottleOnBody>("Prefab/Props/BottleOnBody");
 			Node(bottle.transform, "Trail");
 			Knife knife = Fill(Prefab<Knife>("Prefab/Props/knife"));
+			knife.projectileType = ProjectileType.Knife;
 			knife.gameObject.AddComponent<SpriteRenderer>();
 			knife.gameObject.AddComponent<PolygonCollider2D>();
 			foreach (Projectile p in new Projectile[] { bottle, knife, Prefab<Apple>("Prefab/Props/apple") })
@@ -139,8 +140,12 @@ public class FightTests {
 		Me.CareerRound = 205;
 		Host.Press(home.careerModeButton);
 		CareerModePopup career = Arena.Open<CareerModePopup>();
+		// shown again, the popup still loads the fight once a tap
+		career.gameObject.SetActive(false);
+		career.gameObject.SetActive(true);
 		int coins = Me.CoinCount;
 		Fight(career.parent.GetChild(1).Find("go").GetComponent<Button>());
+		Assert.Equal(2, Host.LoadedScenes.FindAll(s => s == "loading_scene").Count);
 		Assert.Equal(GameMode.CareerMode, DataCenter.CurentGameMode);
 		Transform stars = Arena.ui.startPopupTransform.Find("opponent_info_popup/bg/difficulty");
 		Assert.True(stars.GetChild(1).Find("Image").gameObject.activeSelf);
@@ -257,6 +262,9 @@ public class FightTests {
 		Assert.Equal("x20", Shown(Arena.ui.startPopupTransform, "shootknife_info_popup/bg/pb/coin/Text").text);
 		Arena.Hit(Arena.Throw<Knife>());
 		Arena.Hit(Arena.Throw<Knife>());
+		// a knife that runs into another knocks it out of the air and pays nothing
+		Knife flying = Arena.Throw<Knife>();
+		Host.Send(flying.gameObject, "OnCollisionEnter2D", new Collision2D { gameObject = Arena.Throw<Knife>().gameObject });
 		Host.Press(Arena.Open<CurrentRoundVictoryPopup>().quitButton);
 		Assert.Equal(40, Me.CoinCount);
 		Arena.Scene("home_scene");
@@ -331,6 +339,17 @@ public class FightTests {
 		Assert.Equal(Utility.FullBlood, me.BloodCount);
 		Assert.True(Arena.ui.startPopupTransform.gameObject.activeSelf);
 		Assert.Equal("x20", Shown(Arena.ui.startPopupTransform, "shootknife_info_popup/bg/pb/coin/Text").text);
+		Assert.Empty(Host.Errors);
+
+		// an apple round paid on after three misses lets the player shoot again
+		Arena.Start();
+		Fight(home.shootAppleButton);
+		Arena.Tap();
+		for (int i = 0; i < 3; i++)
+			Arena.Land(Arena.Throw<Apple>());
+		Host.Press(Arena.Open<CurrentRoundFailPopup>().payCoinButton.GetComponent<Button>());
+		Arena.Tap();
+		Assert.True(CameraMove.Instance.player.allowShoot);
 		Assert.Empty(Host.Errors);
 	}
 
