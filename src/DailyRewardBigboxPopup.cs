@@ -39,6 +39,7 @@ public class DailyRewardBigboxPopup : PopupBase
 		goBackButton.gameObject.SetActive(false);
 		cliamButton.onClick.AddListener(()=> {
 			AudioManager.Instance.PlayTone(ToneType.ButtonClick);
+			cliamButton.enabled = false;
 			DataCenter.Instance.CurrentProfile.CoinCount += rewardCoinCount;
 			EffectManager.Instance.PlayEffect(EffectManager.EffectType.AddCoin,coinTransform.position,Quaternion.identity);
 			if (rewardPlayerId >= 0) {

@@ -62,12 +62,12 @@ public class GunScrollRectHelper : MonoBehaviour, IBeginDragHandler, IEndDragHan
 
 		leftArrowRt.gameObject.GetComponent<Button>().onClick.AddListener(()=> {
 			AudioManager.Instance.PlayTone(ToneType.ButtonClick);
-			scrollPanelRt.anchoredPosition = new Vector2(scrollPanelRt.anchoredPosition.x - itemSpacing * 0.8f,
+			scrollPanelRt.anchoredPosition = new Vector2(scrollPanelRt.anchoredPosition.x + itemSpacing * 0.8f,
 				scrollPanelRt.anchoredPosition.y);
 		});
 		rightArrowRt.gameObject.GetComponent<Button>().onClick.AddListener(()=> {
 			AudioManager.Instance.PlayTone(ToneType.ButtonClick);
-			scrollPanelRt.anchoredPosition = new Vector2(scrollPanelRt.anchoredPosition.x + itemSpacing * 0.8f,
+			scrollPanelRt.anchoredPosition = new Vector2(scrollPanelRt.anchoredPosition.x - itemSpacing * 0.8f,
 				scrollPanelRt.anchoredPosition.y);
 		});
 

@@ -245,10 +245,10 @@ public static class PlayerPrefsX
 		return true;
 	}
 
-	// Default separator is 'n'.
+	// Default separator is '\n'.
 	public static bool SetStringArray(string key, params string[] stringArray)
 	{
-		if (!SetStringArray(key, 'n', stringArray))
+		if (!SetStringArray(key, '\n', stringArray))
 		{
 			return false;
 		}
@@ -270,7 +270,7 @@ public static class PlayerPrefsX
 	{
 		if (PlayerPrefs.HasKey(key))
 		{
-			return PlayerPrefs.GetString(key).Split('n');
+			return PlayerPrefs.GetString(key).Split('\n');
 		}
 
 		return new string[] { };
@@ -294,11 +294,11 @@ public static class PlayerPrefsX
 		return newArray;
 	}
 
-	// Default separator is 'n'.
+	// Default separator is '\n'.
 	public static string[] GetStringArray(
 	  string key, string defaultValue, int defaultSize)
 	{
-		return PlayerPrefsX.GetStringArray(key, 'n', defaultValue, defaultSize);
+		return PlayerPrefsX.GetStringArray(key, '\n', defaultValue, defaultSize);
 	}
 	#endregion
 }

@@ -80,12 +80,12 @@ public class PlayerScrollRectHelper : MonoBehaviour, IBeginDragHandler, IEndDrag
         leftArrowRt.gameObject.GetComponent<Button>().onClick.AddListener(delegate
         {
             AudioManager.Instance.PlayTone(ToneType.ButtonClick);//切换位置通过按钮点击不需要缩放位置
-            scrollPanelRt.anchoredPosition = new Vector2(scrollPanelRt.anchoredPosition.x - itemSpacing * 0.8f, scrollPanelRt.anchoredPosition.y);
+            scrollPanelRt.anchoredPosition = new Vector2(scrollPanelRt.anchoredPosition.x + itemSpacing * 0.8f, scrollPanelRt.anchoredPosition.y);
         });
         rightArrowRt.gameObject.GetComponent<Button>().onClick.AddListener(delegate
         {
             AudioManager.Instance.PlayTone(ToneType.ButtonClick);//切换位置通过按钮点击不需要缩放位置
-            scrollPanelRt.anchoredPosition = new Vector2(scrollPanelRt.anchoredPosition.x + itemSpacing * 0.8f, scrollPanelRt.anchoredPosition.y);
+            scrollPanelRt.anchoredPosition = new Vector2(scrollPanelRt.anchoredPosition.x - itemSpacing * 0.8f, scrollPanelRt.anchoredPosition.y);
         });
 
         //初始位置设置

@@ -49,12 +49,12 @@ public class ScrollRectHelper : MonoBehaviour,IBeginDragHandler,IEndDragHandler,
 		leftArrowRt.gameObject.GetComponent<Button> ().onClick.AddListener (() =>
 		{
 			AudioManager.Instance.PlayTone(ToneType.ButtonClick);
-			scrollPanelRt.anchoredPosition = new Vector2 (scrollPanelRt.anchoredPosition.x - itemSpacing*0.8f, scrollPanelRt.anchoredPosition.y);
+			scrollPanelRt.anchoredPosition = new Vector2 (scrollPanelRt.anchoredPosition.x + itemSpacing*0.8f, scrollPanelRt.anchoredPosition.y);
 		});
 		rightArrowRt.gameObject.GetComponent<Button> ().onClick.AddListener (() =>
 		{
 			AudioManager.Instance.PlayTone(ToneType.ButtonClick);
-			scrollPanelRt.anchoredPosition = new Vector2 (scrollPanelRt.anchoredPosition.x + itemSpacing*0.8f, scrollPanelRt.anchoredPosition.y);
+			scrollPanelRt.anchoredPosition = new Vector2 (scrollPanelRt.anchoredPosition.x - itemSpacing*0.8f, scrollPanelRt.anchoredPosition.y);
 		});
 	}
 	

@@ -48,7 +48,10 @@ public class RewardTests {
 		Assert.Equal(popup.daysTransformArray[5].localPosition, popup.xuanZhongKuangTransform.localPosition);
 		Host.Press(popup.claimButton);
 		Host.RunFrames(2);
-		Host.Press(HomeScene.Find<DailyRewardBigboxPopup>("dailyreward_bigbox_popup").cliamButton);
+		// a second tap before the box closes pays nothing more
+		Button claim = HomeScene.Find<DailyRewardBigboxPopup>("dailyreward_bigbox_popup").cliamButton;
+		Host.Press(claim);
+		Host.Press(claim);
 		Assert.Equal(data.dailyGiftInfoArray[0].coinCount + data.dailyGiftInfoArray[5].coinCount, profile.CoinCount);
 		Assert.True(data.playerInfoArray[4].unlock && data.gunInfoArray[10].unlock);
 		Assert.Equal(1, HomeScene.Unlocks(UnlockObjectType.Player, 4));

@@ -62,7 +62,7 @@ public class RulesTests {
 	}
 
 	[Fact]
-	public void PlayerPrefsXKeepsAVector3AndReadsZeroWhenTheKeyIsMissingOrShort() {
+	public void PlayerPrefsXKeepsAVector3AndAStringArrayAndReadsZeroWhenTheKeyIsMissingOrShort() {
 		GameStart.Run();
 		Vector3 v = new Vector3(1, 0.92156863f, -0.015686275f);
 		Assert.True(PlayerPrefsX.SetVector3("v", v));
@@ -71,6 +71,8 @@ public class RulesTests {
 		Assert.Equal(Vector3.zero, PlayerPrefsX.GetVector3("missing"));
 		PlayerPrefsX.SetFloatArray("short", 1f, 2f);
 		Assert.Equal(Vector3.zero, PlayerPrefsX.GetVector3("short"));
+		Assert.True(PlayerPrefsX.SetStringArray("names", "Dan", "Nina"));
+		Assert.Equal(new[] { "Dan", "Nina" }, PlayerPrefsX.GetStringArray("names"));
 	}
 
 	[Fact]

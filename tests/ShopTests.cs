@@ -104,6 +104,13 @@ static class HomeScene {
 		Host.RunFrames(2);
 	}
 
+	// A tap on a carousel arrow: the scroll steps to the item whose name is then shown.
+	public static void Step(RectTransform arrow, Text shown, string name) {
+		Host.Press(arrow.GetComponent<Button>());
+		Host.RunFrames(2);
+		Assert.Equal(name, shown.text);
+	}
+
 	public static T Find<T>(string prefabName) { return GameObject.Find(prefabName + "(Clone)").GetComponent<T>(); }
 
 	// A value from the saved profile database.
@@ -154,6 +161,9 @@ public class ShopTests {
 		Assert.True(players[2].unlock);
 		Assert.Equal(players[2].unlockAdsAmout, new Profile("0").AdsWatched);
 		Assert.Equal(1, HomeScene.Unlocks(UnlockObjectType.Player, 2));
+		// the right arrow steps on to the next character, the left one back
+		HomeScene.Step(m.scrollRectHelper.rightArrowRt, m.playerNameText, players[3].name);
+		HomeScene.Step(m.scrollRectHelper.leftArrowRt, m.playerNameText, players[2].name);
 
 		HomeScene.Drag(m.scrollRectHelper.scrollPanelRt, 3);
 		Host.Press(m.buttonIab.GetComponent<Button>());
@@ -187,6 +197,8 @@ public class ShopTests {
 		}
 		Assert.True(guns[2].unlock);
 		Assert.Equal(1, HomeScene.Unlocks(UnlockObjectType.Gun, 2));
+		HomeScene.Step(m.scrollRectHelper.rightArrowRt, m.gunNameText, guns[3].gunName);
+		HomeScene.Step(m.scrollRectHelper.leftArrowRt, m.gunNameText, guns[2].gunName);
 
 		HomeScene.Drag(m.scrollRectHelper.scrollPanelRt, 83);
 		Host.Press(m.buttonIab.GetComponent<Button>());
