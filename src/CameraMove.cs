@@ -47,7 +47,7 @@ public class CameraMove : MonoBehaviour
 		CameraMove.Instance = this;
 	}
 
-	private void Destroy()
+	private void OnDestroy()
 	{
 		CameraMove.Instance = null;
 	}
@@ -76,7 +76,7 @@ public class CameraMove : MonoBehaviour
 				float ortho = disance * orthFractor;
 				float posiX = playerPositionX < opponentPositionX ? playerPositionX - zoomCamera1.playerBlank + disance * 0.5f : opponentPositionX - zoomCamera1.playerBlank + disance * 0.5f;
 
-				float posiY = zoomCamera1.positionYMin + ((ortho - zoomCamera1.orthogMin) / (zoomCamera1.orthogMax) * (zoomCamera1.PositionYMax - zoomCamera1.positionYMin));
+				float posiY = zoomCamera1.positionYMin + ((ortho - zoomCamera1.orthogMin) / (zoomCamera1.orthogMax - zoomCamera1.orthogMin) * (zoomCamera1.PositionYMax - zoomCamera1.positionYMin));
 
 				this.mainCamera.orthographicSize = Mathf.Lerp(this.mainCamera.orthographicSize, ortho, zoomCamera1.speedLerp);
 				this.mainCamera.transform.localPosition = Vector3.Lerp(this.mainCamera.transform.localPosition, new Vector3(posiX, posiY, cameraPositionZ), zoomCamera1.speedLerp);
@@ -114,7 +114,7 @@ public class CameraMove : MonoBehaviour
 	public void SetShootBirdView()
 	{
 		float ortho = 50f * orthFractor;
-		float posiY = zoomCamera1.positionYMin + ((ortho - zoomCamera1.orthogMin) / (zoomCamera1.orthogMax) * (zoomCamera1.PositionYMax - zoomCamera1.positionYMin));
+		float posiY = zoomCamera1.positionYMin + ((ortho - zoomCamera1.orthogMin) / (zoomCamera1.orthogMax - zoomCamera1.orthogMin) * (zoomCamera1.PositionYMax - zoomCamera1.positionYMin));
 
 		this.fixPosition = true;
 		this.mainCamera.orthographicSize = ortho;

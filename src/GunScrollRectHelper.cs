@@ -130,7 +130,7 @@ public class GunScrollRectHelper : MonoBehaviour, IBeginDragHandler, IEndDragHan
 				itemList[i].transform.localScale = Vector3.one * baseScale;
 			}
 		}
-		currentIndex = Mathf.RoundToInt(((-scrollPanelRt.anchoredPosition.x + containerWidth/2 - itemEdgeSpacing) / itemSpacing));
+		currentIndex = Mathf.Clamp(Mathf.RoundToInt(((-scrollPanelRt.anchoredPosition.x + containerWidth/2 - itemEdgeSpacing) / itemSpacing)), 0, itemList.Count - 1);
 		if (currentIndex >= 0 && currentIndex < itemList.Count)
 		{
 			scrollPanelRt.anchoredPosition = Vector2.Lerp(scrollPanelRt.anchoredPosition, 

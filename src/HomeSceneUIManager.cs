@@ -214,7 +214,7 @@ public class HomeSceneUIManager : MonoBehaviour
                 GameObject.Destroy(victoryGameObject);
                 victoryGameObject = null;
             }
-            if (stopPopupGameObject != null)
+            else if (stopPopupGameObject != null)
             {
                 GameObject.Destroy(stopPopupGameObject);
                 stopPopupGameObject = null;

@@ -76,6 +76,12 @@ public class OnlineConfig : MonoBehaviour
 				MixAdsProp = configData.d;
 				MiddleAdsProp = configData.e;
 				ShowBanner = configData.f;
+				PlayerPrefs.SetInt(keyPrefix+"a",StartAds);
+				PlayerPrefs.SetInt(keyPrefix+"b",MiddleAds);
+				PlayerPrefs.SetInt(keyPrefix+"c",EndAds);
+				PlayerPrefs.SetInt(keyPrefix+"d",MixAdsProp);
+				PlayerPrefs.SetInt(keyPrefix+"e",MiddleAdsProp);
+				PlayerPrefs.SetInt(keyPrefix+"f",ShowBanner);
 			} 
 		} 		
 	}

@@ -146,14 +146,14 @@ public class PlayerRoleController : MonoBehaviour
                 {
                     StopCoroutine(currentAnimationCoroutine);
                 }
-                StartCoroutine(PlayVictoryAnimation());
+                currentAnimationCoroutine = StartCoroutine(PlayVictoryAnimation());
                 break;
             case PlayerAnimationType.Fail:
                 if (currentAnimationCoroutine != null)
                 {
                     StopCoroutine(currentAnimationCoroutine);
                 }
-                StartCoroutine(PlayFailAnimation());
+                currentAnimationCoroutine = StartCoroutine(PlayFailAnimation());
                 break;
             default:
                 break;

@@ -167,7 +167,7 @@ public class PlayerScrollRectHelper : MonoBehaviour, IBeginDragHandler, IEndDrag
         }
 
         //选择中间项目（松手会回滚到对应位置）
-        currentIndex = Mathf.RoundToInt((-scrollPanelRt.anchoredPosition.x + containerWidth / 2 - itemEdgeSpacing) / itemSpacing);
+        currentIndex = Mathf.Clamp(Mathf.RoundToInt((-scrollPanelRt.anchoredPosition.x + containerWidth / 2 - itemEdgeSpacing) / itemSpacing), 0, itemList.Count - 1);
         if (currentIndex >= 0 && currentIndex < itemList.Count)
         {
             //设置值滚动
