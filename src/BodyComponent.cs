@@ -59,8 +59,7 @@ public class BodyComponent : MonoBehaviour
 		this.spriteRenderer = base.GetComponent<SpriteRenderer>();
 		PhysicsMaterial2D physicsMaterial2D = new PhysicsMaterial2D();
 		BodyComponentPhysicsInfo bodyComponentPhysicsInfo = gameData.skeletonPhysicsInfoArray[0].trunkPhysicsInfo;
-		BodyType bodyType = this.bodyType;
-		switch (bodyType)
+		switch (this.bodyType)
 		{
 		case BodyType.hat:
 			this.playerController.hat = this;
@@ -121,10 +120,10 @@ public class BodyComponent : MonoBehaviour
 			physicsMaterial2D.bounciness = bodyComponentPhysicsInfo.bounciness;
 			this.rgdbody2D = base.gameObject.AddComponent<Rigidbody2D>();
 			this.rgdbody2D.collisionDetectionMode = CollisionDetectionMode2D.Continuous;
-			PolygonCollider2D component = base.gameObject.GetComponent<PolygonCollider2D>();
-			if (component != null)
+			PolygonCollider2D polygonCollider = base.gameObject.GetComponent<PolygonCollider2D>();
+			if (polygonCollider != null)
 			{
-				component.sharedMaterial = physicsMaterial2D;
+				polygonCollider.sharedMaterial = physicsMaterial2D;
 			}
 			this.rgdbody2D.isKinematic = true;
 			this.rgdbody2D.interpolation = RigidbodyInterpolation2D.Interpolate;
@@ -137,167 +136,166 @@ public class BodyComponent : MonoBehaviour
 
 	public void AddJoint()
 	{
-		JointAngleLimits2D jointAngleLimits2D = default(JointAngleLimits2D);
-		BodyType bodyType = this.bodyType;
-		switch (bodyType)
+		JointAngleLimits2D thighLimits = default(JointAngleLimits2D);
+		switch (this.bodyType)
 		{
 		case BodyType.trunk:
 		{
-			HingeJoint2D hingeJoint2D = base.gameObject.AddComponent<HingeJoint2D>();
-			HingeJoint2D hingeJoint2D2 = base.gameObject.AddComponent<HingeJoint2D>();
-			HingeJoint2D hingeJoint2D3 = base.gameObject.AddComponent<HingeJoint2D>();
-			HingeJoint2D hingeJoint2D4 = base.gameObject.AddComponent<HingeJoint2D>();
-			HingeJoint2D hingeJoint2D5 = base.gameObject.AddComponent<HingeJoint2D>();
-			hingeJoint2D.connectedBody = this.playerController.head.Rgdbody2D;
-			hingeJoint2D.useLimits = true;
-			JointAngleLimits2D limits = default(JointAngleLimits2D);
+			HingeJoint2D headJoint = base.gameObject.AddComponent<HingeJoint2D>();
+			HingeJoint2D frontBigarmJoint = base.gameObject.AddComponent<HingeJoint2D>();
+			HingeJoint2D backBigarmJoint = base.gameObject.AddComponent<HingeJoint2D>();
+			HingeJoint2D frontThighJoint = base.gameObject.AddComponent<HingeJoint2D>();
+			HingeJoint2D backThighJoint = base.gameObject.AddComponent<HingeJoint2D>();
+			headJoint.connectedBody = this.playerController.head.Rgdbody2D;
+			headJoint.useLimits = true;
+			JointAngleLimits2D headLimits = default(JointAngleLimits2D);
 			if (this.playerController.skeleton == SkeletonType.BaseSkeleton)
 			{
-				hingeJoint2D.anchor = new Vector2(0f, 1.09f);
+				headJoint.anchor = new Vector2(0f, 1.09f);
 			}
-			limits.min = -40f;
-			limits.max = 40f;
-			hingeJoint2D.limits = limits;
-			hingeJoint2D.autoConfigureConnectedAnchor = false;
-			hingeJoint2D2.connectedBody = this.playerController.frontBigarm.Rgdbody2D;
+			headLimits.min = -40f;
+			headLimits.max = 40f;
+			headJoint.limits = headLimits;
+			headJoint.autoConfigureConnectedAnchor = false;
+			frontBigarmJoint.connectedBody = this.playerController.frontBigarm.Rgdbody2D;
 			if (this.playerController.skeleton == SkeletonType.BaseSkeleton)
 			{
-				hingeJoint2D2.anchor = new Vector2(0f, 0.44f);
+				frontBigarmJoint.anchor = new Vector2(0f, 0.44f);
 			}
-			hingeJoint2D2.useLimits = false;
-			hingeJoint2D2.enabled = false;
-			hingeJoint2D2.autoConfigureConnectedAnchor = false;
-			hingeJoint2D3.connectedBody = this.playerController.backBigarm.Rgdbody2D;
+			frontBigarmJoint.useLimits = false;
+			frontBigarmJoint.enabled = false;
+			frontBigarmJoint.autoConfigureConnectedAnchor = false;
+			backBigarmJoint.connectedBody = this.playerController.backBigarm.Rgdbody2D;
 			if (this.playerController.skeleton == SkeletonType.BaseSkeleton)
 			{
-				hingeJoint2D3.anchor = new Vector2(0f, 0.44f);
+				backBigarmJoint.anchor = new Vector2(0f, 0.44f);
 			}
-			hingeJoint2D3.useLimits = false;
-			hingeJoint2D3.autoConfigureConnectedAnchor = false;
-			jointAngleLimits2D = default(JointAngleLimits2D);
-			jointAngleLimits2D.min = -110f;
-			jointAngleLimits2D.max = 110f;
-			hingeJoint2D4.connectedBody = this.playerController.frontThigh.Rgdbody2D;
+			backBigarmJoint.useLimits = false;
+			backBigarmJoint.autoConfigureConnectedAnchor = false;
+			thighLimits = default(JointAngleLimits2D);
+			thighLimits.min = -110f;
+			thighLimits.max = 110f;
+			frontThighJoint.connectedBody = this.playerController.frontThigh.Rgdbody2D;
 			if (this.playerController.skeleton == SkeletonType.BaseSkeleton)
 			{
-				hingeJoint2D4.anchor = new Vector2(0f, -1.16f);
+				frontThighJoint.anchor = new Vector2(0f, -1.16f);
 			}
-			hingeJoint2D4.useLimits = true;
-			hingeJoint2D4.limits = jointAngleLimits2D;
-			hingeJoint2D4.autoConfigureConnectedAnchor = false;
-			hingeJoint2D5.connectedBody = this.playerController.backThigh.Rgdbody2D;
+			frontThighJoint.useLimits = true;
+			frontThighJoint.limits = thighLimits;
+			frontThighJoint.autoConfigureConnectedAnchor = false;
+			backThighJoint.connectedBody = this.playerController.backThigh.Rgdbody2D;
 			if (this.playerController.skeleton == SkeletonType.BaseSkeleton)
 			{
-				hingeJoint2D5.anchor = new Vector2(0f, -1.16f);
+				backThighJoint.anchor = new Vector2(0f, -1.16f);
 			}
-			hingeJoint2D5.useLimits = true;
-			hingeJoint2D5.limits = jointAngleLimits2D;
-			hingeJoint2D5.autoConfigureConnectedAnchor = false;
-			this.playerController.headJoint = hingeJoint2D;
-			this.playerController.frontBigarmJoint = hingeJoint2D2;
-			this.playerController.backBigarmJoint = hingeJoint2D3;
-			this.playerController.frontThighJoint = hingeJoint2D4;
-			this.playerController.backThighJoint = hingeJoint2D5;
+			backThighJoint.useLimits = true;
+			backThighJoint.limits = thighLimits;
+			backThighJoint.autoConfigureConnectedAnchor = false;
+			this.playerController.headJoint = headJoint;
+			this.playerController.frontBigarmJoint = frontBigarmJoint;
+			this.playerController.backBigarmJoint = backBigarmJoint;
+			this.playerController.frontThighJoint = frontThighJoint;
+			this.playerController.backThighJoint = backThighJoint;
 			break;
 		}
 		case BodyType.front_thigh:
 		{
-			HingeJoint2D hingeJoint2D6 = base.gameObject.AddComponent<HingeJoint2D>();
-			hingeJoint2D6.connectedBody = this.playerController.frontShank.Rgdbody2D;
-			hingeJoint2D6.useLimits = true;
-			JointAngleLimits2D limits2 = default(JointAngleLimits2D);
-			limits2.min = 0f;
-			limits2.max = -130f;
+			HingeJoint2D frontShankJoint = base.gameObject.AddComponent<HingeJoint2D>();
+			frontShankJoint.connectedBody = this.playerController.frontShank.Rgdbody2D;
+			frontShankJoint.useLimits = true;
+			JointAngleLimits2D limits = default(JointAngleLimits2D);
+			limits.min = 0f;
+			limits.max = -130f;
 			if (this.playerController.skeleton == SkeletonType.BaseSkeleton)
 			{
-				hingeJoint2D6.anchor = new Vector2(0f, -0.47f);
+				frontShankJoint.anchor = new Vector2(0f, -0.47f);
 			}
-			hingeJoint2D6.limits = limits2;
-			this.playerController.frontShankJoint = hingeJoint2D6;
-			hingeJoint2D6.autoConfigureConnectedAnchor = false;
+			frontShankJoint.limits = limits;
+			this.playerController.frontShankJoint = frontShankJoint;
+			frontShankJoint.autoConfigureConnectedAnchor = false;
 			break;
 		}
 		case BodyType.front_shank:
 		{
-			HingeJoint2D hingeJoint2D7 = base.gameObject.AddComponent<HingeJoint2D>();
-			hingeJoint2D7.connectedBody = this.playerController.frontShose.Rgdbody2D;
+			HingeJoint2D frontShoseJoint = base.gameObject.AddComponent<HingeJoint2D>();
+			frontShoseJoint.connectedBody = this.playerController.frontShose.Rgdbody2D;
 			if (this.playerController.skeleton == SkeletonType.BaseSkeleton)
 			{
-				hingeJoint2D7.anchor = new Vector2(0f, -0.54f);
+				frontShoseJoint.anchor = new Vector2(0f, -0.54f);
 			}
-			hingeJoint2D7.useLimits = true;
-			JointAngleLimits2D limits3 = default(JointAngleLimits2D);
-			limits3.min = -50f;
-			limits3.max = 50f;
-			hingeJoint2D7.limits = limits3;
-			hingeJoint2D7.autoConfigureConnectedAnchor = false;
+			frontShoseJoint.useLimits = true;
+			JointAngleLimits2D limits = default(JointAngleLimits2D);
+			limits.min = -50f;
+			limits.max = 50f;
+			frontShoseJoint.limits = limits;
+			frontShoseJoint.autoConfigureConnectedAnchor = false;
 			break;
 		}
 		case BodyType.back_thigh:
 		{
-			HingeJoint2D hingeJoint2D8 = base.gameObject.AddComponent<HingeJoint2D>();
-			hingeJoint2D8.connectedBody = this.playerController.backShank.Rgdbody2D;
-			hingeJoint2D8.useLimits = true;
-			JointAngleLimits2D limits4 = default(JointAngleLimits2D);
-			limits4.min = 0f;
-			limits4.max = -130f;
+			HingeJoint2D backShankJoint = base.gameObject.AddComponent<HingeJoint2D>();
+			backShankJoint.connectedBody = this.playerController.backShank.Rgdbody2D;
+			backShankJoint.useLimits = true;
+			JointAngleLimits2D limits = default(JointAngleLimits2D);
+			limits.min = 0f;
+			limits.max = -130f;
 			if (this.playerController.skeleton == SkeletonType.BaseSkeleton)
 			{
-				hingeJoint2D8.anchor = new Vector2(0f, -0.47f);
+				backShankJoint.anchor = new Vector2(0f, -0.47f);
 			}
-			hingeJoint2D8.limits = limits4;
-			this.playerController.backShankJoint = hingeJoint2D8;
-			hingeJoint2D8.autoConfigureConnectedAnchor = false;
+			backShankJoint.limits = limits;
+			this.playerController.backShankJoint = backShankJoint;
+			backShankJoint.autoConfigureConnectedAnchor = false;
 			break;
 		}
 		case BodyType.back_shank:
 		{
-			HingeJoint2D hingeJoint2D9 = base.gameObject.AddComponent<HingeJoint2D>();
-			hingeJoint2D9.connectedBody = this.playerController.backShose.Rgdbody2D;
+			HingeJoint2D backShoseJoint = base.gameObject.AddComponent<HingeJoint2D>();
+			backShoseJoint.connectedBody = this.playerController.backShose.Rgdbody2D;
 			if (this.playerController.skeleton == SkeletonType.BaseSkeleton)
 			{
-				hingeJoint2D9.anchor = new Vector2(0f, -0.54f);
+				backShoseJoint.anchor = new Vector2(0f, -0.54f);
 			}
-			hingeJoint2D9.useLimits = true;
-			JointAngleLimits2D limits5 = default(JointAngleLimits2D);
-			limits5.min = -50f;
-			limits5.max = 50f;
-			hingeJoint2D9.limits = limits5;
-			hingeJoint2D9.autoConfigureConnectedAnchor = false;
+			backShoseJoint.useLimits = true;
+			JointAngleLimits2D limits = default(JointAngleLimits2D);
+			limits.min = -50f;
+			limits.max = 50f;
+			backShoseJoint.limits = limits;
+			backShoseJoint.autoConfigureConnectedAnchor = false;
 			break;
 		}
 		case BodyType.front_bigarm:
 		{
-			HingeJoint2D hingeJoint2D10 = base.gameObject.AddComponent<HingeJoint2D>();
-			hingeJoint2D10.connectedBody = this.playerController.frontForearm.Rgdbody2D;
-			hingeJoint2D10.useLimits = true;
-			JointAngleLimits2D limits6 = default(JointAngleLimits2D);
-			limits6.min = -5f;
-			limits6.max = 130f;
+			HingeJoint2D frontForearmJoint = base.gameObject.AddComponent<HingeJoint2D>();
+			frontForearmJoint.connectedBody = this.playerController.frontForearm.Rgdbody2D;
+			frontForearmJoint.useLimits = true;
+			JointAngleLimits2D limits = default(JointAngleLimits2D);
+			limits.min = -5f;
+			limits.max = 130f;
 			if (this.playerController.skeleton == SkeletonType.BaseSkeleton)
 			{
-				hingeJoint2D10.anchor = new Vector2(0f, -0.49f);
+				frontForearmJoint.anchor = new Vector2(0f, -0.49f);
 			}
-			hingeJoint2D10.limits = limits6;
-			hingeJoint2D10.autoConfigureConnectedAnchor = false;
-			this.playerController.frontForearmJoint = hingeJoint2D10;
+			frontForearmJoint.limits = limits;
+			frontForearmJoint.autoConfigureConnectedAnchor = false;
+			this.playerController.frontForearmJoint = frontForearmJoint;
 			break;
 		}
 		case BodyType.back_bigarm:
 		{
-			HingeJoint2D hingeJoint2D11 = base.gameObject.AddComponent<HingeJoint2D>();
-			hingeJoint2D11.connectedBody = this.playerController.backForearm.Rgdbody2D;
-			hingeJoint2D11.useLimits = true;
-			JointAngleLimits2D limits7 = default(JointAngleLimits2D);
-			limits7.min = -5f;
-			limits7.max = 130f;
+			HingeJoint2D backForearmJoint = base.gameObject.AddComponent<HingeJoint2D>();
+			backForearmJoint.connectedBody = this.playerController.backForearm.Rgdbody2D;
+			backForearmJoint.useLimits = true;
+			JointAngleLimits2D limits = default(JointAngleLimits2D);
+			limits.min = -5f;
+			limits.max = 130f;
 			if (this.playerController.skeleton == SkeletonType.BaseSkeleton)
 			{
-				hingeJoint2D11.anchor = new Vector2(0f, -0.49f);
+				backForearmJoint.anchor = new Vector2(0f, -0.49f);
 			}
-			hingeJoint2D11.limits = limits7;
-			hingeJoint2D11.autoConfigureConnectedAnchor = false;
-			this.playerController.backForearmJoint = hingeJoint2D11;
+			backForearmJoint.limits = limits;
+			backForearmJoint.autoConfigureConnectedAnchor = false;
+			this.playerController.backForearmJoint = backForearmJoint;
 			break;
 		}
 		}
@@ -305,105 +303,94 @@ public class BodyComponent : MonoBehaviour
 
 	private void OnTriggerEnter2D(Collider2D collider)
 	{
-		int layer = collider.gameObject.layer;
 	}
 
 	private void OnCollisionEnter2D(Collision2D collider)
 	{
-		int layer = collider.gameObject.layer;
-		Projectile component = collider.gameObject.GetComponent<Projectile>();
-		if (component != null)
+		Projectile projectile = collider.gameObject.GetComponent<Projectile>();
+		if (projectile != null)
 		{
-			ProjectileType projectileType = component.projectileType;
+			ProjectileType projectileType = projectile.projectileType;
 			if (projectileType == ProjectileType.Bullet || projectileType == ProjectileType.Bottle || projectileType == ProjectileType.Knife)
 			{
-				Projectile damageProjectile = component;
-				BodyType bodyType = this.bodyType;
-				switch (bodyType)
+				switch (this.bodyType)
 				{
 				case BodyType.hat:
 					if (this.rgdbody2D.isKinematic)
 					{
-						PlayerController playerController = this.playerController;
-						playerController.BloodCount -= (1f + 0.1f * component.Damage) * Utility.HeadShotDamage * (1f - this.playerController.Stamina);
+						this.playerController.BloodCount -= (1f + 0.1f * projectile.Damage) * Utility.HeadShotDamage * (1f - this.playerController.Stamina);
 						if (this.playerController.allowShoot)
 						{
-							this.playerController.HeadShot(damageProjectile);
+							this.playerController.HeadShot(projectile);
 						}
 					}
 					break;
 				case BodyType.head:
 				{
-					AudioManager.Instance.PlayTone((ToneType)(133 + UnityEngine.Random.Range(0, 3)));
-					PlayerController playerController2 = this.playerController;
-					playerController2.BloodCount -= (1f + 0.1f * component.Damage) * Utility.HeadShotDamage * (1f - this.playerController.Stamina);
+					AudioManager.Instance.PlayTone(ToneType.headshot1 + UnityEngine.Random.Range(0, 3));
+					this.playerController.BloodCount -= (1f + 0.1f * projectile.Damage) * Utility.HeadShotDamage * (1f - this.playerController.Stamina);
 					if (this.playerController.allowShoot)
 					{
-						this.playerController.HeadShot(damageProjectile);
+						this.playerController.HeadShot(projectile);
 					}
 					this.BodyHitInDiffGameMode();
 					break;
 				}
 				case BodyType.trunk:
 				{
-					AudioManager.Instance.PlayTone((ToneType)(70 + UnityEngine.Random.Range(0, 9)));
-					PlayerController playerController3 = this.playerController;
-					playerController3.BloodCount -= (1f + 0.1f * component.Damage) * Utility.ChestShotDamage * (1f - this.playerController.Stamina);
+					AudioManager.Instance.PlayTone(ToneType.bodyhit1 + UnityEngine.Random.Range(0, 9));
+					this.playerController.BloodCount -= (1f + 0.1f * projectile.Damage) * Utility.ChestShotDamage * (1f - this.playerController.Stamina);
 					if (this.playerController.allowShoot)
 					{
-						this.playerController.TrunkShot(damageProjectile);
+						this.playerController.TrunkShot(projectile);
 					}
 					this.BodyHitInDiffGameMode();
 					break;
 				}
 				case BodyType.front_thigh:
 				{
-					AudioManager.Instance.PlayTone((ToneType)(70 + UnityEngine.Random.Range(0, 9)));
-					PlayerController playerController4 = this.playerController;
-					playerController4.BloodCount -= (1f + 0.1f * component.Damage) * Utility.LimbShotDamage * (1f - this.playerController.Stamina);
-					this.playerController.FrontThighShot(damageProjectile);
+					AudioManager.Instance.PlayTone(ToneType.bodyhit1 + UnityEngine.Random.Range(0, 9));
+					this.playerController.BloodCount -= (1f + 0.1f * projectile.Damage) * Utility.LimbShotDamage * (1f - this.playerController.Stamina);
+					this.playerController.FrontThighShot(projectile);
 					this.BodyHitInDiffGameMode();
 					break;
 				}
 				case BodyType.front_shank:
 				case BodyType.front_shose:
 				{
-					AudioManager.Instance.PlayTone((ToneType)(70 + UnityEngine.Random.Range(0, 9)));
-					PlayerController playerController7 = this.playerController;
-					playerController7.BloodCount -= (1f + 0.1f * component.Damage) * Utility.LimbShotDamage * (1f - this.playerController.Stamina);
-					this.playerController.FrontShankShot(damageProjectile);
+					AudioManager.Instance.PlayTone(ToneType.bodyhit1 + UnityEngine.Random.Range(0, 9));
+					this.playerController.BloodCount -= (1f + 0.1f * projectile.Damage) * Utility.LimbShotDamage * (1f - this.playerController.Stamina);
+					this.playerController.FrontShankShot(projectile);
 					this.BodyHitInDiffGameMode();
 					break;
 				}
 				case BodyType.back_thigh:
 				{
-					AudioManager.Instance.PlayTone((ToneType)(70 + UnityEngine.Random.Range(0, 9)));
-					PlayerController playerController5 = this.playerController;
-					playerController5.BloodCount -= (1f + 0.1f * component.Damage) * Utility.LimbShotDamage * (1f - this.playerController.Stamina);
-					this.playerController.BackThighShot(damageProjectile);
+					AudioManager.Instance.PlayTone(ToneType.bodyhit1 + UnityEngine.Random.Range(0, 9));
+					this.playerController.BloodCount -= (1f + 0.1f * projectile.Damage) * Utility.LimbShotDamage * (1f - this.playerController.Stamina);
+					this.playerController.BackThighShot(projectile);
 					this.BodyHitInDiffGameMode();
 					break;
 				}
 				case BodyType.back_shank:
 				case BodyType.back_shose:
 				{
-					AudioManager.Instance.PlayTone((ToneType)(70 + UnityEngine.Random.Range(0, 9)));
-					PlayerController playerController6 = this.playerController;
-					playerController6.BloodCount -= (1f + 0.1f * component.Damage) * Utility.LimbShotDamage * (1f - this.playerController.Stamina);
-					this.playerController.BackShankShot(damageProjectile);
+					AudioManager.Instance.PlayTone(ToneType.bodyhit1 + UnityEngine.Random.Range(0, 9));
+					this.playerController.BloodCount -= (1f + 0.1f * projectile.Damage) * Utility.LimbShotDamage * (1f - this.playerController.Stamina);
+					this.playerController.BackShankShot(projectile);
 					this.BodyHitInDiffGameMode();
 					break;
 				}
 				}
 			}
 			this.playerController.ShootYell();
-			component.Remove(base.transform);
+			projectile.Remove(base.transform);
 		}
 	}
 
 	private void BodyHitInDiffGameMode()
 	{
-		int num = 0;
+		int shotValue = 0;
 		GameData gameData = DataCenter.Instance.GameData;
 		switch (DataCenter.CurentGameMode)
 		{
@@ -418,19 +405,18 @@ public class BodyComponent : MonoBehaviour
 		case GameMode.CareerMode:
 			if (this.playerController.PlayerType == PlayerType.Opponent)
 			{
-				BodyType bodyType = this.bodyType;
-				switch (bodyType)
+				switch (this.bodyType)
 				{
 				case BodyType.head:
-					num = gameData.valueInfoWrapper.HeadShotValue;
-					DataCenter.Instance.CurrentProfile.CoinCount += ((!DataCenter.Instance.DoubleCoin) ? num : (2 * num));
-					FightTipsManager.Create(FightTipsType.HeadShot, num);
+					shotValue = gameData.valueInfoWrapper.HeadShotValue;
+					DataCenter.Instance.CurrentProfile.CoinCount += ((!DataCenter.Instance.DoubleCoin) ? shotValue : (2 * shotValue));
+					FightTipsManager.Create(FightTipsType.HeadShot, shotValue);
 					DataCenter.Instance.AddAchievement(AchievementType.HeadShot, 1);
 					break;
 				case BodyType.trunk:
-					num = gameData.valueInfoWrapper.ChestShotValue;
-					DataCenter.Instance.CurrentProfile.CoinCount += ((!DataCenter.Instance.DoubleCoin) ? num : (2 * num));
-					FightTipsManager.Create(FightTipsType.ChestShot, num);
+					shotValue = gameData.valueInfoWrapper.ChestShotValue;
+					DataCenter.Instance.CurrentProfile.CoinCount += ((!DataCenter.Instance.DoubleCoin) ? shotValue : (2 * shotValue));
+					FightTipsManager.Create(FightTipsType.ChestShot, shotValue);
 					break;
 				case BodyType.front_thigh:
 				case BodyType.back_thigh:
@@ -438,8 +424,8 @@ public class BodyComponent : MonoBehaviour
 				case BodyType.back_shank:
 				case BodyType.front_shose:
 				case BodyType.back_shose:
-					num = gameData.valueInfoWrapper.LimbShotValue;
-					DataCenter.Instance.CurrentProfile.CoinCount += ((!DataCenter.Instance.DoubleCoin) ? num : (2 * num));
+					shotValue = gameData.valueInfoWrapper.LimbShotValue;
+					DataCenter.Instance.CurrentProfile.CoinCount += ((!DataCenter.Instance.DoubleCoin) ? shotValue : (2 * shotValue));
 					break;
 				}
 			}
