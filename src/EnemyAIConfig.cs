@@ -81,21 +81,21 @@ public class EnemyAIConfig
 		case GameMode.CareerMode:
 		case GameMode.ChallengeMode:
 		{
-			int num = EnemyAIConfig.drawGunTimeArray.Length;
-			int num2 = EnemyAIConfig.staminaArray.Length;
-			int num3 = EnemyAIConfig.gunPowerArray.Length;
-			int num4 = EnemyAIConfig.accuracyArray.Length;
-			this.drawGunTime = EnemyAIConfig.drawGunTimeArray[r % num];
-			this.stamina = EnemyAIConfig.staminaArray[r % (num * num2) / num];
-			int num5 = r % (num * num2 * num3) / (num * num2);
-			int num6 = EnemyAIConfig.gunPowerLengthArray[num5];
-			int num7 = UnityEngine.Random.Range(0, num6);
-			for (int i = 0; i < num5; i++)
+			int drawGunTimeCount = EnemyAIConfig.drawGunTimeArray.Length;
+			int staminaCount = EnemyAIConfig.staminaArray.Length;
+			int gunPowerCount = EnemyAIConfig.gunPowerArray.Length;
+			int accuracyCount = EnemyAIConfig.accuracyArray.Length;
+			this.drawGunTime = EnemyAIConfig.drawGunTimeArray[r % drawGunTimeCount];
+			this.stamina = EnemyAIConfig.staminaArray[r % (drawGunTimeCount * staminaCount) / drawGunTimeCount];
+			int gunPower = r % (drawGunTimeCount * staminaCount * gunPowerCount) / (drawGunTimeCount * staminaCount);
+			int gunPowerLength = EnemyAIConfig.gunPowerLengthArray[gunPower];
+			int gunIndex = UnityEngine.Random.Range(0, gunPowerLength);
+			for (int i = 0; i < gunPower; i++)
 			{
-				num7 += EnemyAIConfig.gunPowerLengthArray[i];
+				gunIndex += EnemyAIConfig.gunPowerLengthArray[i];
 			}
-			this.gunId = ((num7 <= 83) ? num7 : 83);
-			this.accuracy = EnemyAIConfig.accuracyArray[r % (num * num2 * num3 * num4) / (num * num2 * num3)];
+			this.gunId = ((gunIndex <= 83) ? gunIndex : 83);
+			this.accuracy = EnemyAIConfig.accuracyArray[r % (drawGunTimeCount * staminaCount * gunPowerCount * accuracyCount) / (drawGunTimeCount * staminaCount * gunPowerCount)];
 			break;
 		}
 		}
