@@ -17,11 +17,10 @@ public class Apple : Projectile
 	private void OnCollisionEnter2D(Collision2D collider)
 	{
 		int layer = collider.gameObject.layer;
-		Projectile component = collider.gameObject.GetComponent<Projectile>();
-		if (component != null)
+		Projectile projectile = collider.gameObject.GetComponent<Projectile>();
+		if (projectile != null)
 		{
-			ProjectileType projectileType = component.projectileType;
-			if (projectileType == ProjectileType.Bullet && !this.deActive)
+			if (projectile.projectileType == ProjectileType.Bullet && !this.deActive)
 			{
 				EffectManager.Instance.PlayEffect(EffectManager.EffectType.AppleShoot, base.transform.position, Quaternion.identity, null, false);
 				this.deActive = true;
@@ -29,9 +28,9 @@ public class Apple : Projectile
 				{
 					this.hitCallback();
 				}
-				global::UnityEngine.Object.Destroy(base.gameObject);
+				Destroy(base.gameObject);
 			}
-			component.Remove(null);
+			projectile.Remove(null);
 		}
 		if (layer == Utility.GroundLayerId && !this.deActive)
 		{

@@ -22,8 +22,7 @@ public class BottleOnBody : Projectile
 
 	private void Update()
 	{
-		GameMode curentGameMode = DataCenter.CurentGameMode;
-		switch (curentGameMode)
+		switch (DataCenter.CurentGameMode)
 		{
 		case GameMode.ShotThrowBottleMode:
 			break;
@@ -42,11 +41,10 @@ public class BottleOnBody : Projectile
 	private void OnCollisionEnter2D(Collision2D collider)
 	{
 		int layer = collider.gameObject.layer;
-		Projectile component = collider.gameObject.GetComponent<Projectile>();
-		if (component != null)
+		Projectile projectile = collider.gameObject.GetComponent<Projectile>();
+		if (projectile != null)
 		{
-			ProjectileType projectileType = component.projectileType;
-			if (projectileType == ProjectileType.Bullet)
+			if (projectile.projectileType == ProjectileType.Bullet)
 			{
 				EffectManager.Instance.PlayEffect(EffectManager.EffectType.BottleBroken, base.transform.position, Quaternion.identity, null, false);
 				base.gameObject.SetActive(false);
@@ -58,7 +56,7 @@ public class BottleOnBody : Projectile
 				}
 				DataCenter.Instance.AddAchievement(AchievementType.BottleShot, 1);
 			}
-			component.Remove(null);
+			projectile.Remove(null);
 			AudioManager.Instance.PlayRandomTone(ToneType.bottleshot1, 4);
 		}
 		if (layer == Utility.GroundLayerId)
@@ -90,6 +88,6 @@ public class BottleOnBody : Projectile
 	public override void Remove(Transform parent = null)
 	{
 		EffectManager.Instance.PlayEffect(EffectManager.EffectType.BottleBroken, base.transform.position, Quaternion.identity, null, false);
-		global::UnityEngine.Object.Destroy(base.gameObject);
+		Destroy(base.gameObject);
 	}
 }

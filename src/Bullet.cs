@@ -97,8 +97,7 @@ public class Bullet : Projectile
 		Projectile projectile = collider.gameObject.GetComponent<Projectile>();
 		if (projectile != null)
 		{
-			ProjectileType projectileType = projectile.projectileType;
-			if (projectileType == ProjectileType.Bullet) { return; }
+			if (projectile.projectileType == ProjectileType.Bullet) { return; }
 		}
 		else { return; }
 	}

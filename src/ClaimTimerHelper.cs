@@ -45,13 +45,11 @@ public class ClaimTimer
 		{
 			if (startAvailable)
 			{
-				int time = timestamp - this.period;
-				PlayerPrefs.SetInt(this.keyTimeStamp, time);
+				PlayerPrefs.SetInt(this.keyTimeStamp, timestamp - this.period);
 			}
 			else
 			{
-				int time = timestamp;
-				PlayerPrefs.SetInt(this.keyTimeStamp, time);
+				PlayerPrefs.SetInt(this.keyTimeStamp, timestamp);
 			}
 		}
 

@@ -9,13 +9,11 @@ public class FlyingObject : MonoBehaviour
 
 	private void OnCollisionEnter2D(Collision2D collider)
 	{
-		Int32 layerId = collider.gameObject.layer;
 		Projectile projectile = collider.gameObject.GetComponent<Projectile>();
 
 		if (projectile != null)
 		{
-			ProjectileType projectileType = projectile.projectileType;
-			if (projectileType == ProjectileType.Bullet)
+			if (projectile.projectileType == ProjectileType.Bullet)
 			{
 				this.gameObject.transform.parent.gameObject.SetActive(false);
 

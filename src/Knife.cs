@@ -39,11 +39,10 @@ public class Knife : Projectile
 	private void OnCollisionEnter2D(Collision2D collider)
 	{
 		int layer = collider.gameObject.layer;
-		Projectile component = collider.gameObject.GetComponent<Projectile>();
-		if (component != null)
+		Projectile projectile = collider.gameObject.GetComponent<Projectile>();
+		if (projectile != null)
 		{
-			ProjectileType projectileType = component.projectileType;
-			if (projectileType == ProjectileType.Bullet)
+			if (projectile.projectileType == ProjectileType.Bullet)
 			{
 				EffectManager.Instance.PlayEffect(EffectManager.EffectType.KnifeShoot, base.transform.position, Quaternion.identity, null, false);
 				this.rigidBody2D.velocity = Vector2.zero;
@@ -54,26 +53,26 @@ public class Knife : Projectile
 				}
 				DataCenter.Instance.AddAchievement(AchievementType.KnifeShot, 1);
 			}
-			component.Remove(null);
+			projectile.Remove(null);
 			AudioManager.Instance.PlayRandomTone(ToneType.knifehit1, 3);
 		}
 		if (layer == Utility.GroundLayerId)
 		{
-			int num = DataCenter.Instance.GameData.knifeBrokenSpriteArray.Length;
-			int num2 = UnityEngine.Random.Range(0, num);
-			Sprite sprite = DataCenter.Instance.GameData.knifeBrokenSpriteArray[num2];
+			int brokenSpriteCount = DataCenter.Instance.GameData.knifeBrokenSpriteArray.Length;
+			int brokenIndex = UnityEngine.Random.Range(0, brokenSpriteCount);
+			Sprite sprite = DataCenter.Instance.GameData.knifeBrokenSpriteArray[brokenIndex];
 			this.spriteRenderer.sprite = sprite;
-			global::UnityEngine.Object.Destroy(this.rigidBody2D);
-			global::UnityEngine.Object.Destroy(this.pCollider);
+			Destroy(this.rigidBody2D);
+			Destroy(this.pCollider);
 			base.transform.localRotation = Quaternion.Euler(new Vector3(0f, 0f, 180f));
-			base.transform.position = new Vector3(base.transform.position.x, Knife.positionYArray[num2], 0f);
+			base.transform.position = new Vector3(base.transform.position.x, Knife.positionYArray[brokenIndex], 0f);
 		}
 	}
 
 	public override void Remove(Transform parent = null)
 	{
-		global::UnityEngine.Object.Destroy(this.pCollider);
-		global::UnityEngine.Object.Destroy(this.rigidBody2D);
+		Destroy(this.pCollider);
+		Destroy(this.rigidBody2D);
 		base.transform.SetParent(parent);
 		if (parent != null)
 		{
