@@ -771,7 +771,7 @@ public class FightSceneUIManager : MonoBehaviour
 
         // 挑战难次数增加
         challengeRound++;
-        GameModeValueInfo gmi = DataCenter.Instance.GameData.valueInfoWrapper.gameModeInfoArray[2];
+        GameModeValueInfo gmi = DataCenter.Instance.GameData.valueInfoWrapper.gameModeInfoArray[(int)GameMode.ChallengeMode];
         int coinPerOpponent = gmi.coinCountBase + challengeRound * gmi.coinCountIncrease;
         coinPerOpponentText.text = "x" + coinPerOpponent;
 
@@ -934,8 +934,7 @@ public class FightSceneUIManager : MonoBehaviour
         swingBottleInfoPopupTransform.gameObject.SetActive(true);
 
         // 挑战等级 PK提高
-        int index = 7;
-        GameModeValueInfo gmi = DataCenter.Instance.GameData.valueInfoWrapper.gameModeInfoArray[index];
+        GameModeValueInfo gmi = DataCenter.Instance.GameData.valueInfoWrapper.gameModeInfoArray[(int)GameMode.SwingBottleMode];
         coinPerProp = gmi.coinCountBase + challengeRound * gmi.coinCountIncrease;
         coinPerText.text = "x" + coinPerProp;
 
@@ -1037,8 +1036,7 @@ public class FightSceneUIManager : MonoBehaviour
         throwBottleInfoPopupTransform.gameObject.SetActive(true);
 
         // 挑战等级 PK提高
-        int index = 6;
-        GameModeValueInfo gmi = DataCenter.Instance.GameData.valueInfoWrapper.gameModeInfoArray[index];
+        GameModeValueInfo gmi = DataCenter.Instance.GameData.valueInfoWrapper.gameModeInfoArray[(int)GameMode.ShotThrowBottleMode];
         coinPerProp = gmi.coinCountBase + challengeRound * gmi.coinCountIncrease;
         coinPerText.text = "x" + coinPerProp;
 
@@ -1223,8 +1221,7 @@ public class FightSceneUIManager : MonoBehaviour
         shootKnifeInfoPopupTransform.gameObject.SetActive(true);
 
         // 挑战等级 PK提高
-        int index = 5;
-        GameModeValueInfo gmi = DataCenter.Instance.GameData.valueInfoWrapper.gameModeInfoArray[index];
+        GameModeValueInfo gmi = DataCenter.Instance.GameData.valueInfoWrapper.gameModeInfoArray[(int)GameMode.ShotKnifeMode];
         coinPerProp = gmi.coinCountBase + challengeRound * gmi.coinCountIncrease;
         coinPerText.text = "x" + coinPerProp;
 
@@ -1417,8 +1414,7 @@ public class FightSceneUIManager : MonoBehaviour
         shootAppleInfoPopupTransform.gameObject.SetActive(true);
 
         // 挑战等级 PK提高
-        int index = 3;
-        GameModeValueInfo gmi = DataCenter.Instance.GameData.valueInfoWrapper.gameModeInfoArray[index];
+        GameModeValueInfo gmi = DataCenter.Instance.GameData.valueInfoWrapper.gameModeInfoArray[(int)GameMode.ShotAppleMode];
         coinPerProp = gmi.coinCountBase + challengeRound * gmi.coinCountIncrease;
         coinPerText.text = "x" + coinPerProp;
 
@@ -1580,8 +1576,7 @@ public class FightSceneUIManager : MonoBehaviour
         // 挑战等级 PK提高
         shootBirdCountLimit = shootBirdLimitBase + challengeRound * shootBirdLimitIncrease;
         shootBirdCountLimitText.text = shootBirdCountLimit + string.Empty;
-        int index = 4;
-        GameModeValueInfo gmi = DataCenter.Instance.GameData.valueInfoWrapper.gameModeInfoArray[index];
+        GameModeValueInfo gmi = DataCenter.Instance.GameData.valueInfoWrapper.gameModeInfoArray[(int)GameMode.ShotBirdMode];
         coinPerProp = gmi.coinCountBase + challengeRound * gmi.coinCountIncrease;
         coinPerText.text = "x" + coinPerProp;
 
@@ -2344,21 +2339,21 @@ public class FightSceneUIManager : MonoBehaviour
         switch (DataCenter.CurentGameMode)
         {
             case GameMode.ShotAppleMode:
-                count = DataCenter.Instance.GameData.achievementArray[13].count;
+                count = DataCenter.Instance.GameData.achievementArray[(int)AchievementType.AppleShooter].count;
                 if (count < shootPropSum)
                 {
                     DataCenter.Instance.AddAchievement(AchievementType.AppleShooter, shootPropSum - count);
                 }
                 break;
             case GameMode.ShotKnifeMode:
-                count = DataCenter.Instance.GameData.achievementArray[12].count;
+                count = DataCenter.Instance.GameData.achievementArray[(int)AchievementType.KnifeShooter].count;
                 if (count < shootPropSum)
                 {
                     DataCenter.Instance.AddAchievement(AchievementType.KnifeShooter, shootPropSum - count);
                 }
                 break;
             case GameMode.ShotBirdMode:
-                count = DataCenter.Instance.GameData.achievementArray[11].count;
+                count = DataCenter.Instance.GameData.achievementArray[(int)AchievementType.BirdsKiller].count;
                 if (count < shootPropSum)
                 {
                     DataCenter.Instance.AddAchievement(AchievementType.BirdsKiller, shootPropSum - count);

@@ -1512,10 +1512,10 @@ public class PlayerController : MonoBehaviour {
 		int valueIndex = Random.Range (0, 4);
 		if (!female) {
 			charactorIndex = charactorId % 9;
-			AudioManager.Instance.PlayTone ((ToneType)(79+charactorIndex*4+valueIndex));
+			AudioManager.Instance.PlayTone (ToneType.maleyell1+charactorIndex*4+valueIndex);
 		} else {
 			charactorIndex = charactorId % 2;
-			AudioManager.Instance.PlayTone ((ToneType)(115+charactorIndex*4+valueIndex));
+			AudioManager.Instance.PlayTone (ToneType.femaleyell1+charactorIndex*4+valueIndex);
 		}
 	}
 }
