@@ -37,7 +37,7 @@ static class Arena {
 		Host.RegisterScene("fight_scene", BuildFight);
 		Play(() => {
 			BuildHome();
-			// The home screen a fight goes back to is the home tests' (J26): asked for, not built again here.
+			// The home screen a fight goes back to is tested with the win screen at home: asked for, not built again here.
 			Host.RegisterScene("home_scene", () => { });
 		});
 	}

@@ -1,4 +1,4 @@
-// J15, J16 and the profile rules: what a second launch keeps, achievements, the rate-us flag.
+// A new career, the leaderboard and the profile rules: what a second launch keeps, achievements, the rate-us flag.
 using System.Collections.Generic;
 using Mono.Data.Sqlite;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// J11-J13, J26 and the claim timers they rest on.
+// The daily gift, the free chest, the special offer, the win screen at home and the claim timers they rest on.
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,4 @@
-// J8-J10 and the purchase rules. HomeScene plays the editor's part for home_scene and the popups it loads.
+// Characters, guns, buying coins and the purchase rules. HomeScene plays the editor's part for home_scene and the popups it loads.
 using System;
 using System.Reflection;
 using Mono.Data.Sqlite;
